@@ -1,8 +1,8 @@
 using DevExpress.Mvvm;
 using DevExpress.XtraEditors;
-using DevExpress.XtraScheduler;
 using Market_Customers.app_code.sync;
 using Newtonsoft.Json;
+using RestSharp;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

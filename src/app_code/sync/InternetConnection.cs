@@ -2,7 +2,6 @@ using System;
 using System.Net.NetworkInformation;
 using Market_Customers.app_code.sync;
 using System.Diagnostics;
-using Market_Customers.app_code.frm;
 
 namespace Market_Customers.app_code.sync
 {
