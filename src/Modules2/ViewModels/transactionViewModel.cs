@@ -99,7 +99,7 @@ namespace Market_Customers.Modules2.ViewModels
         {
             if (fun.screen_no == 2)
                 Messenger.Default.Send("This message is sent from Sender 2", "sender2");
-            else if (fun.screen_no == 10)
+            else if (fun.screen_no == 20)
                 Messenger.Default.Send("This message is sent from Sender all trans", "sender_all_trans");
             Messenger.Default.Send("This message is sent from Sender 4", "sender4");
         }
@@ -107,6 +107,7 @@ namespace Market_Customers.Modules2.ViewModels
             if (State == AppState.ExitQueued)
                 return false;
 
+            refresh_grid_controls();
             return true;
         }
         [Command(CanExecuteMethodName = "CanSave")]

@@ -30,6 +30,8 @@ namespace Market_Customers.Modules2.marketEntities3DataModel {
 }
 
 namespace Market_Customers.Modules2.marketEntities3DataModel {
+    using DevExpress.MVVM.Demos.Common.DataModel;
+    using DevExpress.MVVM.Demos.Common.DataModel.EntityFramework;
     public static class UnitOfWorkSource {
         public static IUnitOfWorkFactory<ImarketEntities3UnitOfWork> GetUnitOfWorkFactory() {
             return new DbUnitOfWorkFactory<ImarketEntities3UnitOfWork>(() => new marketEntities3UnitOfWork(() => new marketEntities3()));

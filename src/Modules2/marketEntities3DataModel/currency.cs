@@ -9,7 +9,15 @@
 
 namespace Market_Customers.Modules2.marketEntities3DataModel
 {
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    [Table("currency")]
     public partial class currency
     {
+        [Key, Column("id")]
+        public long ID { get; set; }
+        public string name { get; set; }
+        public long? curr_type { get; set; }
     }
 }

@@ -9,7 +9,25 @@
 
 namespace Market_Customers.Modules2.marketEntities3DataModel
 {
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    [Table("customers")]
     public partial class customer
     {
+        [Key, Column("id")]
+        public long ID { get; set; }
+        public string name { get; set; }
+        public string gsm { get; set; }
+        public long g_id { get; set; }
+        public long cus_type_id { get; set; }
+
+        /// <summary>The customer's own transactions (cus_id).</summary>
+        [InverseProperty("customer")]
+        public virtual ICollection<transaction> transactions1 { get; set; } = new HashSet<transaction>();
+        /// <summary>The transfers that name this customer as their target (t_cus_id).</summary>
+        [InverseProperty("customer1")]
+        public virtual ICollection<transaction> transactions { get; set; } = new HashSet<transaction>();
     }
 }

@@ -9,7 +9,14 @@
 
 namespace Market_Customers.Modules2.marketEntities3DataModel
 {
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    [Table("groups")]
     public partial class group
     {
+        [Key, Column("id")]
+        public long ID { get; set; }
+        public string name { get; set; }
     }
 }

@@ -9,7 +9,25 @@
 
 namespace Market_Customers.Modules2.marketEntities3DataModel
 {
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    [Table("transactions")]
     public partial class transaction
     {
+        [Key, Column("ID")]
+        public long ID { get; set; }
+        public long cus_id { get; set; }
+        public string @in { get; set; }
+        public string @out { get; set; }
+        public string date_ { get; set; }
+        public string remarks { get; set; }
+        public long? t_cus_id { get; set; }
+        public long curr_id { get; set; }
+
+        [ForeignKey("cus_id")]
+        public virtual customer customer { get; set; }
+        [ForeignKey("t_cus_id")]
+        public virtual customer customer1 { get; set; }
     }
 }

@@ -1,0 +1,107 @@
+using DevExpress.Mvvm;
+using DevExpress.MVVM.Demos.Common.DataModel;
+using DevExpress.MVVM.Demos.Common.ViewModel;
+using DevExpress.Utils.MVVM;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using System;
+using System.Windows.Forms;
+
+namespace Market_Customers.Modules2.Views
+{
+    /// <summary>What the ledger's views share: their button bar, form rows, lists and reloads.</summary>
+    static class ViewHelper
+    {
+        public static FlowLayoutPanel ButtonBar(Control view)
+        {
+            var bar = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
+            view.Controls.Add(bar);
+            return bar;
+        }
+
+        public static SimpleButton AddButton(FlowLayoutPanel bar, MVVMContext context, string text, Action execute, Func<bool> canExecute = null)
+        {
+            var button = new SimpleButton { Text = text, AutoSize = true };
+            context.BindCommand(button, execute, canExecute);
+            bar.Controls.Add(button);
+            return button;
+        }
+
+        /// <summary>A form of label / editor rows at the top of the view.</summary>
+        public static TableLayoutPanel Form(Control view)
+        {
+            var form = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, Padding = new Padding(4) };
+            form.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 110));
+            form.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            view.Controls.Add(form);
+            return form;
+        }
+
+        public static T AddRow<T>(TableLayoutPanel form, string caption, T editor) where T : Control
+        {
+            editor.Dock = DockStyle.Fill;
+            form.Controls.Add(new LabelControl { Text = caption, Anchor = AnchorStyles.Right });
+            form.Controls.Add(editor);
+            return editor;
+        }
+
+        public static GridControl Grid(Control view, params string[] fieldsAndCaptions)
+        {
+            var grid = new GridControl { Dock = DockStyle.Fill };
+            for (int i = 0; i < fieldsAndCaptions.Length; i += 2)
+                grid.MainView.Columns.AddVisible(fieldsAndCaptions[i], fieldsAndCaptions[i + 1]);
+            view.Controls.Add(grid);
+            grid.BringToFront();
+            return grid;
+        }
+
+        /// <summary>The grid shows the collection's entities; the focused row is its SelectedEntity.</summary>
+        public static void ShowEntities<TEntity, TUnitOfWork>(GridControl grid, ReadOnlyCollectionViewModel<TEntity, TUnitOfWork> viewModel)
+            where TEntity : class
+            where TUnitOfWork : IUnitOfWork
+        {
+            EventHandler show = (s, e) => grid.DataSource = viewModel.Entities;
+            viewModel.EntitiesChanged += show;
+            grid.Disposed += (s, e) => viewModel.EntitiesChanged -= show;
+            grid.MainView.FocusedRowChanged += (s, e) => viewModel.SelectedEntity = grid.MainView.GetFocusedRow() as TEntity;
+            show(null, EventArgs.Empty);
+        }
+
+        /// <summary>Runs reload on the view's thread whenever one of the tokens is sent.</summary>
+        public static void ReloadOn(Control view, Action reload, params string[] tokens)
+        {
+            foreach (string token in tokens)
+            {
+                Messenger.Default.Register<string>(view, token, m => Invoke(view, reload));
+                view.Disposed += (s, e) => Messenger.Default.Unregister<string>(view, token);
+            }
+        }
+
+        public static void Invoke(Control view, Action action)
+        {
+            if (view.IsDisposed)
+                return;
+            if (view.InvokeRequired)
+                view.BeginInvoke(action);
+            else
+                action();
+        }
+
+        /// <summary>Binds the editor's EditValue to a property of the entity, written back as it changes.</summary>
+        public static Binding Bind(Control editor, object entity, string property)
+        {
+            editor.DataBindings.Clear();
+            var binding = new Binding("EditValue", entity, property, true, DataSourceUpdateMode.OnPropertyChanged);
+            editor.DataBindings.Add(binding);
+            return binding;
+        }
+
+        public static void ShowLookUp<TEntity>(LookUpEdit editor, IEntitiesViewModel<TEntity> lookUp, string displayMember = "name") where TEntity : class
+        {
+            editor.Properties.DataSource = lookUp.Entities;
+            editor.Properties.DisplayMember = displayMember;
+            editor.Properties.ValueMember = "ID";
+            editor.RefreshData();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using DevExpress.Utils.MVVM;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using Market_Customers.Modules2.ViewModels;
+
+namespace Market_Customers.Modules2.Views.currencyCollectionView
+{
+    /// <summary>The currencies.</summary>
+    public class currencyCollectionView : XtraUserControl
+    {
+        readonly MVVMContext mvvmContext = new MVVMContext { ViewModelType = typeof(currencyCollectionViewModel) };
+
+        public currencyCollectionView()
+        {
+            mvvmContext.ContainerControl = this;
+            mvvmContext.ViewModelSet += (s, e) => Bind(mvvmContext.GetViewModel<currencyCollectionViewModel>());
+        }
+
+        void Bind(currencyCollectionViewModel viewModel)
+        {
+            GridControl grid = ViewHelper.Grid(this, "ID", "الرقم", "name", "العملة");
+            var bar = ViewHelper.ButtonBar(this);
+            ViewHelper.AddButton(bar, mvvmContext, "عملة جديدة", viewModel.New);
+            ViewHelper.AddButton(bar, mvvmContext, "عرض", () => viewModel.Edit(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
+            ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
+            ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
+            ViewHelper.ShowEntities(grid, viewModel);
+            grid.MainView.DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
+            ViewHelper.ReloadOn(this, viewModel.Refresh, "sender6");
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Market_Customers.Tests
+{
+    /// <summary>Answers the modal dialogs a job shows, by clicking their button with the given text.</summary>
+    public static class Dialogs
+    {
+        /// <summary>Runs the job and returns the texts of the dialogs it showed.</summary>
+        public static List<string> Answer(string buttonText, Action job)
+        {
+            var texts = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    texts.Add(string.Join("|", All(form).Select(c => c.Text).Where(t => t.Length > 0)));
+                    Button button = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText)
+                        ?? All(form).OfType<Button>().First();
+                    button.PerformClick();
+                }
+            };
+            timer.Start();
+            try
+            {
+                job();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return texts;
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in All(c))
+                    yield return child;
+            }
+        }
+    }
+}
