@@ -5,7 +5,8 @@ using System.Windows.Forms;
 
 namespace Market_Customers.Tests
 {
-    /// <summary>Answers the modal dialogs a job shows, by clicking their button with the given text.</summary>
+    /// <summary>Answers the modal dialogs a job shows, by clicking their button with the given text, or
+    /// closing them when they have none.</summary>
     public static class Dialogs
     {
         /// <summary>Runs the job and returns the texts of the dialogs it showed.</summary>
@@ -18,9 +19,11 @@ namespace Market_Customers.Tests
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     texts.Add(string.Join("|", All(form).Select(c => c.Text).Where(t => t.Length > 0)));
-                    Button button = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText)
-                        ?? All(form).OfType<Button>().First();
-                    button.PerformClick();
+                    Button button = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
+                    if (button != null)
+                        button.PerformClick();
+                    else
+                        form.Close();
                 }
             };
             timer.Start();

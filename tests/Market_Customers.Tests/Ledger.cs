@@ -12,6 +12,8 @@ namespace Market_Customers.Tests
         public static XtraMain Start()
         {
             TestDb.Prepare();
+            foreach (IDocument document in Documents?.Documents ?? new IDocument[0])
+                document.Close();
             var main = new XtraMain();
             main.Show();
             Pump();

@@ -1,3 +1,4 @@
+using DevExpress.Mvvm;
 using DevExpress.Utils.MVVM;
 using DevExpress.XtraEditors;
 using Market_Customers.Modules2.DataBase;
@@ -50,6 +51,8 @@ namespace Market_Customers.Modules2.Views.transactionView
             signEdit.RefreshData();
             viewModel.EntityChanged += (s, e) => BindEntity(viewModel);
             BindEntity(viewModel);
+            // Starts the licence check of the transaction editors (transactionViewModel.check_lisence).
+            Messenger.Default.Send("This message is sent from Sender 1", "sender1");
         }
 
         void BindEntity(transactionViewModel viewModel)

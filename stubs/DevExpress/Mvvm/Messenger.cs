@@ -11,6 +11,7 @@ namespace DevExpress.Mvvm
         void Register(object recipient, object token, Type messageType, Delegate action);
         void Send(object message, Type messageType, object token);
         void Unregister(object recipient, object token, Type messageType, Delegate action);
+        void Unregister(object recipient);
     }
 
     public class Messenger : IMessenger
@@ -46,6 +47,12 @@ namespace DevExpress.Mvvm
             lock (registrations)
                 registrations.RemoveAll(r => r.Recipient == recipient && Equals(r.Token, token)
                     && (messageType == null || r.MessageType == messageType) && (action == null || Equals(r.Action, action)));
+        }
+
+        public void Unregister(object recipient)
+        {
+            lock (registrations)
+                registrations.RemoveAll(r => r.Recipient == recipient);
         }
     }
 

@@ -146,8 +146,10 @@ namespace DevExpress.MVVM.Demos.Common.ViewModel
 
         protected virtual bool TryClose() => true;
 
+        /// <summary>The closed document's view model stops receiving messages.</summary>
         protected virtual void OnDestroy()
         {
+            Messenger.Default.Unregister(this);
         }
 
         public IDocumentOwner DocumentOwner { get; set; }
