@@ -30,6 +30,7 @@ namespace Market_Customers
             sqlite.fix_db_structure(false);
 
             AddPage("الحسابات", CreateLedger());
+            AddPage("التقارير", new Reports());
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using DevExpress.MVVM.Demos.Common.ViewModel;
 using DevExpress.Utils.MVVM;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using System;
 using System.Windows.Forms;
 
@@ -45,11 +46,13 @@ namespace Market_Customers.Modules2.Views
             return editor;
         }
 
+        public static GridView View(GridControl grid) => (GridView)grid.MainView;
+
         public static GridControl Grid(Control view, params string[] fieldsAndCaptions)
         {
             var grid = new GridControl { Dock = DockStyle.Fill };
             for (int i = 0; i < fieldsAndCaptions.Length; i += 2)
-                grid.MainView.Columns.AddVisible(fieldsAndCaptions[i], fieldsAndCaptions[i + 1]);
+                View(grid).Columns.AddVisible(fieldsAndCaptions[i], fieldsAndCaptions[i + 1]);
             view.Controls.Add(grid);
             grid.BringToFront();
             return grid;
@@ -63,7 +66,7 @@ namespace Market_Customers.Modules2.Views
             EventHandler show = (s, e) => grid.DataSource = viewModel.Entities;
             viewModel.EntitiesChanged += show;
             grid.Disposed += (s, e) => viewModel.EntitiesChanged -= show;
-            grid.MainView.FocusedRowChanged += (s, e) => viewModel.SelectedEntity = grid.MainView.GetFocusedRow() as TEntity;
+            View(grid).FocusedRowChanged += (s, e) => viewModel.SelectedEntity = View(grid).GetFocusedRow() as TEntity;
             show(null, EventArgs.Empty);
         }
 
@@ -91,7 +94,7 @@ namespace Market_Customers.Modules2.Views
         public static Binding Bind(Control editor, object entity, string property)
         {
             editor.DataBindings.Clear();
-            var binding = new Binding("EditValue", entity, property, true, DataSourceUpdateMode.OnPropertyChanged);
+            var binding = new Binding("EditValue", entity, property, true, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null };
             editor.DataBindings.Add(binding);
             return binding;
         }

@@ -27,7 +27,7 @@ namespace Market_Customers.Modules2.Views.currencyView
             ViewHelper.AddButton(bar, mvvmContext, "إغلاق", viewModel.Close);
             ViewHelper.Bind(nameEdit, viewModel.Entity, "name");
             ViewHelper.ShowEntities(grid, viewModel.currencytransactionssDetails);
-            grid.MainView.DoubleClick += (s, e) => viewModel.ViewTransaction_details();
+            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.ViewTransaction_details();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Market_Customers.Modules2.Views.cus_currCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "حذف", viewModel.DeleteCustomer, selected);
             ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
             ViewHelper.ShowEntities(grid, viewModel);
-            grid.MainView.DoubleClick += (s, e) => viewModel.EditCustomer();
+            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.EditCustomer();
             ViewHelper.ReloadOn(this, viewModel.Refresh, "sender2", "sender3", "sender4", "sender41");
         }
     }

@@ -50,7 +50,7 @@ namespace Market_Customers.Modules2.Views.customerView
             nameEdit.Properties.ReadOnly = gsmEdit.Properties.ReadOnly = groupEdit.Properties.ReadOnly = !editable();
             if (vm.CustomerTransactions != null)
                 ViewHelper.ShowEntities(transactionsGrid, vm.CustomerTransactions);
-            transactionsGrid.MainView.DoubleClick += (s, e) => vm.EditTransaction();
+            ViewHelper.View(transactionsGrid).DoubleClick += (s, e) => vm.EditTransaction();
             Messenger.Default.Register<CustomerCurrencySelected>(this, "sender_cus_id", m => ViewHelper.Invoke(this, () =>
             {
                 if (vm.Entity?.ID == m.CustomerId) vm.ShowForCustomer(m.CustomerId, m.CurrencyId);

@@ -25,7 +25,7 @@ namespace Market_Customers.Modules2.Views.groupCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
             ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
             ViewHelper.ShowEntities(grid, viewModel);
-            grid.MainView.DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
+            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
             ViewHelper.ReloadOn(this, viewModel.Refresh, "sender5");
         }
     }

@@ -22,8 +22,8 @@ namespace Market_Customers.Modules2.Views.groupView
         {
             GridControl grid = ViewHelper.Grid(this, "ID", "الرقم", "name", "الإسم", "gsm", "التلفون", "cr", "له", "db", "عليه", "balance", "الرصيد");
             foreach (string unbound in new[] { "cr", "db", "balance" })
-                grid.MainView.Columns[unbound].UnboundType = UnboundColumnType.Decimal;
-            grid.MainView.CustomUnboundColumnData += (s, e) => viewModel.UnboundData(e);
+                ViewHelper.View(grid).Columns[unbound].UnboundType = UnboundColumnType.Decimal;
+            ViewHelper.View(grid).CustomUnboundColumnData += (s, e) => viewModel.UnboundData(e);
             ViewHelper.AddRow(ViewHelper.Form(this), "المجموعة", nameEdit);
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "حفظ", viewModel.Save, viewModel.CanSave);
@@ -31,7 +31,7 @@ namespace Market_Customers.Modules2.Views.groupView
             ViewHelper.AddButton(bar, mvvmContext, "إغلاق", viewModel.Close);
             ViewHelper.Bind(nameEdit, viewModel.Entity, "name");
             ViewHelper.ShowEntities(grid, viewModel.groupcustomersDetails);
-            grid.MainView.DoubleClick += (s, e) => viewModel.ViewCustomer_details();
+            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.ViewCustomer_details();
         }
     }
 }

@@ -25,8 +25,8 @@ namespace Market_Customers.Modules2.Views.transactionCollectionView
         {
             GridControl grid = ViewHelper.Grid(this, "ID", "الرقم", "customer", "الحساب", "date_", "التاريخ", "in", "النوع", "out", "المبلغ",
                 "remarks", "البيان", "curr_id", "العملة", "customer1", "إلى الحساب");
-            grid.MainView.Columns["customer"].UnboundType = grid.MainView.Columns["customer1"].UnboundType = UnboundColumnType.String;
-            grid.MainView.CustomUnboundColumnData += (s, e) =>
+            ViewHelper.View(grid).Columns["customer"].UnboundType = ViewHelper.View(grid).Columns["customer1"].UnboundType = UnboundColumnType.String;
+            ViewHelper.View(grid).CustomUnboundColumnData += (s, e) =>
                 e.Value = (e.Column.FieldName == "customer" ? ((transaction)e.Row).customer : ((transaction)e.Row).customer1)?.name;
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "حركة جديدة", viewModel.NewTransaction1);
@@ -34,7 +34,7 @@ namespace Market_Customers.Modules2.Views.transactionCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
             ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
             ViewHelper.ShowEntities(grid, viewModel);
-            grid.MainView.DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
+            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
             ViewHelper.ReloadOn(this, viewModel.Refresh, "sender_all_trans");
         }
     }

@@ -9,5 +9,6 @@ namespace DevExpress.XtraEditors
 
     public class XtraUserControl : UserControl
     {
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
     }
 }

@@ -1,0 +1,118 @@
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Market_Customers.Tests
+{
+    public class ReportsTests
+    {
+        static T Field<T>(Reports reports, string name) => (T)typeof(Reports).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reports);
+
+        static (long a, long b, long group) Data(string prefix)
+        {
+            var groups = new Modules2.marketEntities3DataModel.group { name = prefix + " group" };
+            long group = Ledger.Add(groups);
+            long a = Ledger.Customer(prefix + " A", group), b = Ledger.Customer(prefix + " B", group);
+            Ledger.Transaction(a, "1", "100", date: "10-01-2025");
+            Ledger.Transaction(a, "-1", "30", date: "05-03-2025");
+            Ledger.Transaction(a, "1", "7", currency: 1, date: "06-03-2025");
+            Ledger.Transaction(a, "1", "50", target: b, date: "07-03-2025");
+            return (a, b, group);
+        }
+
+        static XtraTabPage ReportsPage(XtraMain main) => main.Controls.OfType<XtraTabControl>().Single().TabPages.Cast<XtraTabPage>().Single(p => p.Controls[0] is Reports);
+
+        [Fact]
+        public void Statement_query_lists_own_rows_and_transfers_both_ways()
+        {
+            TestDb.Prepare();
+            var (a, b, _) = Data("statement");
+            var reports = new Reports();
+            DataTable rows = reports.cust_tran(a.ToString());
+            Assert.Equal(4, rows.Rows.Count);
+            Assert.Equal(new[] { "العملة", "الرصيد", "عليه", "له", "الوصف", "التاريخ" }, rows.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            DataRow transfer = rows.Select("عليه = 50").Single();
+            Assert.StartsWith("لـ statement B", transfer["الوصف"].ToString());
+            DataRow received = reports.cust_tran(b.ToString()).Rows.Cast<DataRow>().Single();
+            Assert.Equal(50.0, received["له"]);
+            Assert.StartsWith("من statement A", received["الوصف"].ToString());
+        }
+
+        [Fact]
+        public void Date_range_statement_starts_from_the_opening_balance()
+        {
+            TestDb.Prepare();
+            var (a, _, _) = Data("range");
+            DataTable rows = new Reports().cust_tran(a.ToString(), "2025-03-01", "2025-03-06");
+            DataRow opening = rows.Rows[0];
+            Assert.Equal("رصيد سابق", opening["الوصف"]);
+            Assert.Equal(100.0, Convert.ToDouble(opening["عليه"]));
+            Assert.Equal(new[] { "30", "7" }, rows.Rows.Cast<DataRow>().Skip(1).Select(r => (Convert.ToDouble(r["عليه"]) + Convert.ToDouble(r["له"])).ToString()));
+        }
+
+        [Fact]
+        public void Group_and_all_transactions_reports()
+        {
+            TestDb.Prepare();
+            var (a, b, group) = Data("category");
+            DataTable totals = new Reports().cust_tran_group(group.ToString());
+            DataRow local = totals.Select("الإسم = 'category A' and العملة = 'محلي'").Single();
+            Assert.Equal(150.0, local["عليه"]);
+            Assert.Equal(30.0, local["له"]);
+            Assert.Equal(120.0, local["الرصيد"]);
+            Assert.Equal(-50.0, totals.Select("الإسم = 'category B'").Single()["الرصيد"]);
+
+            DataTable inRange = new Reports().cust_tran_date("2025-03-05", "2025-03-07", group);
+            Assert.Equal(4, inRange.Rows.Count);
+            Assert.Equal("2025-03-07", inRange.Rows[0]["التاريخ"]);
+            Assert.DoesNotContain(new Reports().cust_tran_date("2025-03-05", "2025-03-07", null).Rows.Cast<DataRow>(), r => r["التاريخ"].ToString() == "2025-01-10");
+        }
+
+        [Fact]
+        public void Picking_a_customer_shows_the_running_balance_per_currency_and_back_returns_to_the_ledger()
+        {
+            using (XtraMain main = Ledger.Start())
+            {
+                var (a, _, _) = Data("running");
+                XtraTabPage page = ReportsPage(main);
+                var tabs = (XtraTabControl)page.Parent;
+                tabs.SelectedTab = page;
+                var reports = (Reports)page.Controls[0];
+                Ledger.Pump();
+                var customer = Field<SearchLookUpEdit>(reports, "lookUpEdit1");
+                var grid = Field<GridControl>(reports, "gridControl1");
+                var view = (GridView)grid.MainView;
+                Field<DevExpress.XtraEditors.GridLookUpEdit>(reports, "LookUpEdit2").EditValue = null;
+                customer.EditValue = a;
+                Assert.Equal(new[] { 100.0, 70.0, 120.0 }, Enumerable.Range(0, view.RowCount)
+                    .Where(i => (string)view.GetRowCellValue(i, "العملة") == "محلي").Select(i => Convert.ToDouble(view.GetRowCellValue(i, "الرصيد"))));
+                Assert.Equal(7.0, Convert.ToDouble(view.GetRowCellValue(Enumerable.Range(0, view.RowCount).Single(i => (string)view.GetRowCellValue(i, "العملة") == "دولار"), "الرصيد")));
+                Assert.Equal(BarItemVisibility.Always, Field<BarButtonItem>(reports, "barButtonItem_thermal").Visibility);
+
+                // The header lines written in header.txt head the A4 print.
+                File.WriteAllLines(Path.Combine(TestDb.Folder, "C:\\dbm\\header.txt"), new[] { "Shop", "Street", "Phone", "Ledger" });
+                Assert.Single(Dialogs.Answer(null, () => Field<BarButtonItem>(reports, "barButtonItem3").PerformClick()));
+                Assert.Equal(new[] { "Shop", "Street", "Phone", "Ledger" }, fun.header_s);
+                Assert.Single(Dialogs.Answer(null, () => Field<BarButtonItem>(reports, "barButtonItem_thermal").PerformClick()));
+
+                // Clearing the pick starts no report.
+                int rows = view.RowCount;
+                typeof(Reports).GetField("clear_customer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(reports, true);
+                customer.EditValue = null;
+                Assert.Equal(rows, view.RowCount);
+
+                Field<BarButtonItem>(reports, "barButtonItem5").PerformClick();
+                Assert.Equal(0, tabs.SelectedIndex);
+            }
+        }
+    }
+}
