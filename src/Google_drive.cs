@@ -98,6 +98,7 @@ namespace Market_Customers
             {
                 HttpClientInitializer = credential,
                 ApplicationName = ApplicationName,
+                BaseUri = Properties.Settings.Default.drive_base_uri,
             });
 
         }
@@ -149,6 +150,7 @@ namespace Market_Customers
             {
                 HttpClientInitializer = credential,
                 ApplicationName = ApplicationName,
+                BaseUri = Properties.Settings.Default.drive_base_uri,
             });
 
         }
@@ -167,6 +169,7 @@ namespace Market_Customers
                 {
                     HttpClientInitializer = credential,
                     ApplicationName = ApplicationName,
+                    BaseUri = Properties.Settings.Default.drive_base_uri,
                 })
                 .About.Get();
 

@@ -1,3 +1,4 @@
+using DevExpress.LookAndFeel;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using DevExpress.Mvvm.UI;
@@ -23,6 +24,8 @@ namespace Market_Customers
             RightToLeft = RightToLeft.Yes;
             RightToLeftLayout = true;
             Size = new Size(1100, 700);
+            if (Properties.Settings.Default.app_theme.Length > 0)
+                UserLookAndFeel.Default.SetSkinStyle(Properties.Settings.Default.app_theme);
             Controls.Add(xtraTabControl1);
 
             fun_sqlite sqlite = get_sqlite();
@@ -31,6 +34,7 @@ namespace Market_Customers
 
             AddPage("الحسابات", CreateLedger());
             AddPage("التقارير", new Reports());
+            AddPage("الإعدادات", new XtraSetting_UC());
         }
 
         /// <summary>

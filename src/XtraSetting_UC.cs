@@ -6,7 +6,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Market_Customers.app_code;
-using Market_Customers.cons;
 using System.Threading;
 using System.Data;
 using System.Data.SQLite;

@@ -357,5 +357,21 @@ namespace Market_Customers.Properties
 				this["UserPrefs"] = value;
 			}
 		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[SettingsProvider(typeof(MySettingsProvider))]
+		[DefaultSettingValue("https://www.googleapis.com/drive/v3/")]
+		public string drive_base_uri
+		{
+			get
+			{
+				return (string)this["drive_base_uri"];
+			}
+			set
+			{
+				this["drive_base_uri"] = value;
+			}
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Market_Customers.Tests
@@ -18,7 +19,9 @@ namespace Market_Customers.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    texts.Add(string.Join("|", All(form).Select(c => c.Text).Where(t => t.Length > 0)));
+                    // Mono's message box draws its text itself and keeps it in msgbox_text.
+                    string message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string;
+                    texts.Add(string.Join("|", new[] { message }.Concat(All(form).Select(c => c.Text)).Where(t => !string.IsNullOrEmpty(t))));
                     Button button = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
                     if (button != null)
                         button.PerformClick();

@@ -10,6 +10,7 @@ namespace DevExpress.Utils
     public enum WordWrap { Default, Wrap, NoWrap }
     public enum Locations { Default, Left, Top, Right, Bottom }
     public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum ContextAnimationType { None, OpacityAnimation, AnimateContent }
 
     public class FormatInfo
     {
@@ -30,12 +31,18 @@ namespace DevExpress.Utils
         public bool UseTextOptions { get; set; }
         public bool UseFont { get; set; }
         public bool UseBackColor { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBorderColor { get; set; }
+        public bool UseImage { get; set; }
     }
 
     public class AppearanceObject
     {
         public Font Font { get; set; } = SystemFonts.DefaultFont;
         public Color BackColor { get; set; }
+        public Color BackColor2 { get; set; }
+        public Color ForeColor { get; set; }
+        public Color BorderColor { get; set; }
         public TextOptions TextOptions { get; } = new TextOptions();
         public AppearanceOptions Options { get; } = new AppearanceOptions();
 
@@ -98,6 +105,11 @@ namespace DevExpress.LookAndFeel
         public string SkinName { get; private set; } = "DevExpress Style";
         public void SetSkinStyle(string skinName) => SkinName = skinName;
     }
+}
+
+namespace DevExpress.Utils.Animation
+{
+    public enum Transitions { Fade, Push, SlideFade, Shape, Dissolve, Comb, Cover, Clock }
 }
 
 namespace DevExpress.Drawing.Printing

@@ -123,7 +123,3 @@ namespace DevExpress.XtraBars
         }
     }
 }
-
-namespace DevExpress.XtraBars.Navigation
-{
-}

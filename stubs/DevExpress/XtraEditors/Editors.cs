@@ -131,6 +131,9 @@ namespace DevExpress.XtraEditors
         {
             AutoSize = true;
         }
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public LabelAutoSizeMode AutoSizeMode { get; set; }
     }
 
     public class TextEdit : TextBox
