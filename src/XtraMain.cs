@@ -4,8 +4,11 @@ using DevExpress.Mvvm.Native;
 using DevExpress.Mvvm.UI;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
+using Market_Customers.app_code.sync;
+using Market_Customers.app_code.sync.YourApp.Online;
 using Market_Customers.Modules2.ViewModels;
 using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Market_Customers
@@ -35,6 +38,7 @@ namespace Market_Customers
             AddPage("الحسابات", CreateLedger());
             AddPage("التقارير", new Reports());
             AddPage("الإعدادات", new XtraSetting_UC());
+            AddPage("المزامنة", new OnlineStatusForm());
         }
 
         /// <summary>
@@ -68,9 +72,33 @@ namespace Market_Customers
             xtraTabControl1.TabPages.Add(page);
         }
 
-        /// <summary>The online sync; its issue fills it.</summary>
-        public static void start_firestore(bool check_once_day, Control status_view, bool force, bool p4, string token, bool p6)
+        /// <summary>
+        /// Syncs with the other devices of the account in the background, then sends token so the
+        /// caller's list reloads. check_once_day asks for the once-a-day check of an account that
+        /// does not share yet (InternetConnection.check_socket_once_day); force skips it.
+        /// </summary>
+        public static void start_firestore(bool check_once_day, OnlineStatusForm status_view, bool force, bool from_list, string token, bool push_init)
         {
+            var f = new fun();
+            if (!force && check_once_day && !fun.check_online_share_conn() && !InternetConnection.check_socket_once_day(f))
+                return;
+            if (OnlineStatusForm.IsSyncRunning)
+                return;
+            OnlineStatusForm.IsSyncRunning = true;
+            status_view?.SetProgress(true);
+            Task.Run(() =>
+            {
+                try
+                {
+                    firestore_db2.Sync(f, status_view);
+                }
+                finally
+                {
+                    OnlineStatusForm.IsSyncRunning = false;
+                    firestore_db2.UI(() => status_view?.SetProgress(false));
+                    Messenger.Default.Send("This message is sent from the sync", token);
+                }
+            });
         }
 
         public static fun_sqlite get_sqlite()

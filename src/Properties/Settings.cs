@@ -373,5 +373,21 @@ namespace Market_Customers.Properties
 				this["drive_base_uri"] = value;
 			}
 		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[SettingsProvider(typeof(MySettingsProvider))]
+		[DefaultSettingValue("http://localhost:8086/")]
+		public string sync_server_uri
+		{
+			get
+			{
+				return (string)this["sync_server_uri"];
+			}
+			set
+			{
+				this["sync_server_uri"] = value;
+			}
+		}
 	}
 }

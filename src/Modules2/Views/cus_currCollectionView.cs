@@ -29,6 +29,7 @@ namespace Market_Customers.Modules2.Views.cus_currCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "تحويل", viewModel.NewTransaction2, selected);
             ViewHelper.AddButton(bar, mvvmContext, "حذف", viewModel.DeleteCustomer, selected);
             ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
+            ViewHelper.AddButton(bar, mvvmContext, "مزامنة", viewModel.refresh_sync);
             ViewHelper.ShowEntities(grid, viewModel);
             ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.EditCustomer();
             ViewHelper.ReloadOn(this, viewModel.Refresh, "sender2", "sender3", "sender4", "sender41");

@@ -33,6 +33,7 @@ namespace Market_Customers.Modules2.Views.transactionCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "تعديل", () => viewModel.Edit(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
             ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
             ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
+            ViewHelper.AddButton(bar, mvvmContext, "مزامنة", viewModel.refresh_sync);
             ViewHelper.ShowEntities(grid, viewModel);
             ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
             ViewHelper.ReloadOn(this, viewModel.Refresh, "sender_all_trans");

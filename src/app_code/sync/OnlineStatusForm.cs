@@ -1,7 +1,6 @@
 using Google;
 using DevExpress.XtraSplashScreen;
 using Market_Customers.app_code.sync.YourApp.Online;
-using Market_Customers.report.por;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

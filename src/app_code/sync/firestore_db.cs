@@ -9,12 +9,7 @@ using static Google.Apis.Drive.v3.DriveService;
 using Google.Apis.Auth.OAuth2;
 using Market_Customers.app_code.sync.YourApp;
 using Market_Customers.app_code.sync.YourApp.Online;
-using DevExpress.Diagram.Core.Native;
-using static Market_Customers.app_code.sync.GoogleApi.VsContact;
 using static Market_Customers.app_code.sync.YourApp.Online.firestore_db2;
-using DevExpress.Office.Historical;
-using DevExpress.Data.Linq.Helpers;
-using static Market_Customers.app_code.max_ent;
 using System.Windows.Forms;
 
 namespace Market_Customers.app_code.sync

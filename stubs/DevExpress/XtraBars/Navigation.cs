@@ -231,3 +231,34 @@ namespace DevExpress.XtraWaitForm
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 }
+
+namespace DevExpress.XtraSplashScreen
+{
+    public interface IOverlaySplashScreenHandle
+    {
+    }
+
+    /// <summary>The overlay that covers a control while work goes on: a label on top of it.</summary>
+    public static class SplashScreenManager
+    {
+        class Overlay : IOverlaySplashScreenHandle
+        {
+            public Label Label;
+        }
+
+        public static IOverlaySplashScreenHandle ShowOverlayForm(Control owner)
+        {
+            var label = new Label { Text = "...", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, BackColor = Color.FromArgb(230, 230, 230) };
+            owner.Controls.Add(label);
+            label.BringToFront();
+            return new Overlay { Label = label };
+        }
+
+        public static void CloseOverlayForm(IOverlaySplashScreenHandle handle)
+        {
+            var label = ((Overlay)handle).Label;
+            label.Parent?.Controls.Remove(label);
+            label.Dispose();
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using Market_Customers.app_code.sync;
+using Market_Customers.app_code.sync.YourApp.Online;
+using Market_Customers.Modules2.marketEntities3DataModel;
+using Market_Customers.Properties;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Market_Customers.Tests
+{
+    public class SyncTests
+    {
+        const string Server = "http://127.0.0.1:8086/";
+
+        /// <summary>
+        /// Runs the program's own code as a second device, in a working folder of its own, and
+        /// gives what it printed.
+        /// </summary>
+        static string OtherDevice(string folder, string code)
+        {
+            Directory.CreateDirectory(folder);
+            var start = new ProcessStartInfo("csharp", "-r:\"" + typeof(XtraMain).Assembly.Location + "\" -e \"" + code.Replace("\"", "\\\"") + "\"")
+            {
+                WorkingDirectory = folder,
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        const string Sync = "print(Market_Customers.app_code.sync.YourApp.Online.firestore_db2.Sync(new Market_Customers.fun(), null));";
+
+        [Fact]
+        public void A_change_passes_from_one_device_to_another_and_back()
+        {
+            TestDb.Prepare();
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string owner = "owner" + id + "@mail.example", second = "second" + id + "@mail.example";
+            string folder = Path.Combine(TestDb.Folder, "device_b");
+            SecretStore.SavePrefs("PREF_ACCOUNT_NAME", owner, true);
+            SecretStore.SavePrefs("online_last_request_id", "0", true);
+            Settings.Default.sync_server_uri = Server;
+            try
+            {
+                Assert.True(firestore_db2.Sync(new fun(), null));
+                Assert.True(SecretStore.LoadPrefs("online_server", false, true));
+                firestore_db2.AddUserAsync(second).Wait();
+
+                string device = "var s = Market_Customers.XtraMain.get_sqlite(); s.upgrade_db(); s.fix_db_structure(false);"
+                    + "Market_Customers.Properties.Settings.Default.sync_server_uri = \"" + Server + "\"; Market_Customers.Properties.Settings.Default.Save();"
+                    + "Market_Customers.app_code.sync.SecretStore.SavePrefs(\"PREF_ACCOUNT_NAME\", \"" + second + "\", true);" + Sync
+                    + "print(Market_Customers.app_code.sync.SecretStore.LoadPrefs(\"online_client\", false, true));";
+                Assert.Equal(new[] { "True", "True" }, OtherDevice(folder, device).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+
+                long customer = Ledger.Customer("synced " + id, 2);
+                Ledger.Transaction(customer, "-1", "65", currency: 1, date: "03-04-2026");
+                Assert.True(firestore_db2.Sync(new fun(), null));
+
+                string read = Sync + "var f = new Market_Customers.fun();"
+                    + "print(f.excute_query(\"select a.name||'|'||g.name||'|'||t.[in]||'|'||t.out||'|'||t.date_||'|'||c.name from transactions t join customers a on a.id=t.cus_id join groups g on g.id=a.g_id join currency c on c.id=t.curr_id\"));"
+                    + "f.excute_query_(\"update transactions set out='70'\");" + Sync;
+                Assert.Equal(new[] { "True", "synced " + id + "|موردين|-1|65|03-04-2026|دولار", "True" },
+                    OtherDevice(folder, read).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+
+                Assert.True(firestore_db2.Sync(new fun(), null));
+                using (var context = new marketEntities3())
+                    Assert.Equal("70", context.transactions.Single(t => t.cus_id == customer).@out);
+            }
+            finally
+            {
+                SecretStore.SavePrefs("online_user", "", true);
+                SecretStore.SavePrefs("online_server", false, true);
+            }
+        }
+
+        [Fact]
+        public void Prepare_Query_List_builds_insert_update_delete_and_keeps_only_whitelisted_queries()
+        {
+            TestDb.Prepare();
+            var db = new firestore_db(new fun(), true, null);
+            string row = "[{\"name\":\"Query Test\",\"gsm\":5,\"g_name_\":\"عملاء\",\"online_ref2\":\"dev-7\",\"id\":3}]";
+
+            Assert.Equal(new[] { "insert or ignore into customers (name,gsm,g_id,online_ref2) values('Query Test','5',(select id from groups where name='عملاء'),'dev-7'); " },
+                db.Prepare_Query_List("customers", "insert", " where online_ref2='dev-7'", row, "", "dev-7"));
+            Assert.Equal(new[] { "update customers set  name='Query Test', gsm='5', g_id=(select id from groups where name='عملاء'), online_ref2='dev-7'  where online_ref2='dev-7'; " },
+                db.Prepare_Query_List("customers", "update", " where online_ref2='dev-7'", row, "", "dev-7"));
+            Assert.Equal(new[] { "delete from  customers  where online_ref2='dev-7'" },
+                db.Prepare_Query_List("customers", "delete", " where online_ref2='dev-7'", "", "", "dev-7"));
+            Assert.Equal(new[] { " " }, db.Prepare_Query_List("customers", "insert", "", "[{\"name\":\"No Ref\",\"online_ref2\":\"\"}]", "", ""));
+
+            var queries = db.Prepare_Query_List("customers", "query",
+                "drop TRIGGER if EXISTS closing_year_delete_tr;delete from customers;create table if not exists t1 as select 1 where 1=2;delete_transactions;drop TRIGGER if EXISTS closing_year_delete_tr where name='x'", "", "", "close:2025-01-01");
+            Assert.Equal(new[]
+            {
+                "drop TRIGGER if EXISTS closing_year_delete_tr",
+                "create table if not exists t1 as select 1 where 1=2",
+                "drop table if EXISTS tmp_max_action_id",
+                "create TEMPORARY table tmp_max_action_id as select ifnull(max(id),0) as _id from table_action",
+                "delete from transactions where strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date('2025-01-01','-1 day')",
+                "delete from table_action where init=0 and id>(select b._id from tmp_max_action_id b )"
+            }, queries);
+        }
+    }
+}
