@@ -123,6 +123,13 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                 }
                 XtraMain.get_sqlite().CreateSyncTriggers().Wait();
                 bool done = Pull(f) && Push(f);
+                if (done && SecretStore.LoadPrefs("online_data_last_time", "", true).Length == 0)
+                {
+                    // No document yet: synced up to now.
+                    string now = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+                    SecretStore.SavePrefs("online_data_last_time", now, true);
+                    SecretStore.SavePrefs("online_last_time", now, true);
+                }
                 UI(() => activity_online_status?.SetUserStatus());
                 return done;
             }
