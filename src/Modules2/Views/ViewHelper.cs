@@ -70,6 +70,24 @@ namespace Market_Customers.Modules2.Views
             show(null, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// What an editable module's list offers besides "new": open (also by double-click),
+        /// delete, reload and sync; it shows the list and reloads on the token.
+        /// </summary>
+        public static void ListCommands<TEntity, TPrimaryKey, TUnitOfWork>(Control view, FlowLayoutPanel bar, MVVMContext context, GridControl grid,
+            CollectionViewModel<TEntity, TPrimaryKey, TUnitOfWork> viewModel, Action sync, string token)
+            where TEntity : class
+            where TUnitOfWork : IUnitOfWork
+        {
+            AddButton(bar, context, "عرض", () => viewModel.Edit(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
+            AddButton(bar, context, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
+            AddButton(bar, context, "تحديث", viewModel.Refresh);
+            AddButton(bar, context, "مزامنة", sync);
+            ShowEntities(grid, viewModel);
+            View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
+            ReloadOn(view, viewModel.Refresh, token);
+        }
+
         /// <summary>Runs reload on the view's thread whenever one of the tokens is sent.</summary>
         public static void ReloadOn(Control view, Action reload, params string[] tokens)
         {

@@ -21,13 +21,7 @@ namespace Market_Customers.Modules2.Views.groupCollectionView
             GridControl grid = ViewHelper.Grid(this, "ID", "الرقم", "name", "المجموعة");
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "مجموعة جديدة", viewModel.New);
-            ViewHelper.AddButton(bar, mvvmContext, "عرض", () => viewModel.Edit(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
-            ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
-            ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
-            ViewHelper.AddButton(bar, mvvmContext, "مزامنة", viewModel.refresh_sync);
-            ViewHelper.ShowEntities(grid, viewModel);
-            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
-            ViewHelper.ReloadOn(this, viewModel.Refresh, "sender5");
+            ViewHelper.ListCommands(this, bar, mvvmContext, grid, viewModel, viewModel.refresh_sync, "sender5");
         }
     }
 }

@@ -30,13 +30,7 @@ namespace Market_Customers.Modules2.Views.transactionCollectionView
                 e.Value = (e.Column.FieldName == "customer" ? ((transaction)e.Row).customer : ((transaction)e.Row).customer1)?.name;
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "حركة جديدة", viewModel.NewTransaction1);
-            ViewHelper.AddButton(bar, mvvmContext, "تعديل", () => viewModel.Edit(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
-            ViewHelper.AddButton(bar, mvvmContext, "حذف", () => viewModel.Delete(viewModel.SelectedEntity), () => viewModel.SelectedEntity != null);
-            ViewHelper.AddButton(bar, mvvmContext, "تحديث", viewModel.Refresh);
-            ViewHelper.AddButton(bar, mvvmContext, "مزامنة", viewModel.refresh_sync);
-            ViewHelper.ShowEntities(grid, viewModel);
-            ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
-            ViewHelper.ReloadOn(this, viewModel.Refresh, "sender_all_trans");
+            ViewHelper.ListCommands(this, bar, mvvmContext, grid, viewModel, viewModel.refresh_sync, "sender_all_trans");
         }
     }
 }
