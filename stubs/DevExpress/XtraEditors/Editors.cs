@@ -206,6 +206,7 @@ namespace DevExpress.XtraEditors
         readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false };
         object editValue;
         bool showing;
+        IBindingList watched;
 
         public LookUpEditBase()
         {
@@ -242,11 +243,16 @@ namespace DevExpress.XtraEditors
             list.DisplayMember = Properties.DisplayMember;
             list.ValueMember = Properties.ValueMember;
             list.DataSource = Properties.DataSource is IList plain && !(plain is IBindingList) ? new ArrayList(plain) : Properties.DataSource;
-            if (Properties.DataSource is IBindingList bound)
-                bound.ListChanged += (s, e) => ShowEditValue();
+            if (watched != null)
+                watched.ListChanged -= OnListChanged;
+            watched = Properties.DataSource as IBindingList;
+            if (watched != null)
+                watched.ListChanged += OnListChanged;
             showing = false;
             ShowEditValue();
         }
+
+        void OnListChanged(object sender, ListChangedEventArgs e) => ShowEditValue();
 
         void ShowEditValue()
         {
