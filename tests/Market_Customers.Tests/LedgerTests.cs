@@ -1,9 +1,14 @@
 using DevExpress.Mvvm;
+using DevExpress.Mvvm.UI;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Market_Customers.Modules2.ViewModels;
 using Market_Customers.Modules2.Views.customerCollectionView;
 using Market_Customers.Modules2.Views.transactionCollectionView;
 using Market_Customers.Modules2.marketEntities3DataModel;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace Market_Customers.Tests
@@ -12,6 +17,13 @@ namespace Market_Customers.Tests
     {
         static cus_curr Row(cus_currCollectionViewModel list, long customer, long currency = 0)
             => list.Entities.Single(x => x.ID == customer && x.curr_id == currency);
+
+        /// <summary>A private control of the view that shows the view model.</summary>
+        static T Control<T>(object viewModel, string name)
+        {
+            object view = Ledger.Documents.Documents.OfType<Document>().Single(d => d.Content == viewModel).View;
+            return (T)view.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
 
         [Fact]
         public void Balances_list_shows_credit_debit_and_balance_per_currency()
@@ -54,6 +66,8 @@ namespace Market_Customers.Tests
                 created.Save();
                 Assert.False(created.IsNew());
                 long id = created.Entity.ID;
+                // Saving reloads the balances list.
+                Assert.Contains(list.Entities, x => x.ID == id && x.name == "customer new");
                 Ledger.Transaction(id, "1", "10", currency: 1);
 
                 list.Refresh();
@@ -72,7 +86,6 @@ namespace Market_Customers.Tests
                 Assert.True(customerCollectionView.edit_type);
                 edited.Entity.gsm = "555";
                 edited.Save();
-                list.Refresh();
                 Assert.Equal("555", Row(list, id, 1).gsm);
                 Assert.Equal("موردين", Row(list, id, 1).g_name);
             }
@@ -110,6 +123,48 @@ namespace Market_Customers.Tests
                 Ledger.Pump();
                 Assert.Equal(50, Row(list, id).balance);
                 Assert.Equal(25, Row(list, id).cr);
+            }
+        }
+
+        [Fact]
+        public void Sign_editor_shows_exactly_its_value_after_save_and_new()
+        {
+            using (Ledger.Start())
+            {
+                long id = Ledger.Customer("sign owner");
+                Ledger.Open<customerViewModel>("customerView", id).NewTransaction1_();
+                var tx = Ledger.Last<transactionViewModel>();
+                var sign = Control<LookUpEdit>(tx, "signEdit");
+                sign.EditValue = "1";
+                Assert.Equal("عليه", sign.Text);
+                Assert.Equal("1", tx.Entity.@in);
+                tx.Entity.@out = "500";
+                tx.SaveAndNew_remarks();
+                Ledger.Pump();
+                Assert.Null(tx.Entity.@in);
+                Assert.Equal("", sign.Text);
+            }
+        }
+
+        [Fact]
+        public void Customer_transactions_grid_shows_sign_currency_and_customer_names_read_at_each_reload()
+        {
+            using (Ledger.Start())
+            {
+                long a = Ledger.Customer("names A"), b = Ledger.Customer("names B");
+                Ledger.Transaction(a, "1", "10", currency: 1, target: b);
+                var customer = Ledger.Open<customerViewModel>("customerView", a);
+                customer.ShowForCustomer(a);
+                Ledger.Pump();
+                var view = (GridView)Control<GridControl>(customer, "transactionsGrid").MainView;
+                Assert.Equal(new[] { "عليه", "دولار", "names B" }, new[] { "in", "curr_id", "t_cus_id" }.Select(f => view.GetRowCellDisplayText(0, view.Columns[f])));
+
+                long currency = Ledger.Add(new currency { name = "names currency" });
+                Ledger.Transaction(a, "-1", "5", currency: currency);
+                customer.CustomerTransactions.Refresh();
+                Ledger.Pump();
+                Assert.Equal(new[] { "عليه|دولار", "له|names currency" }, Enumerable.Range(0, view.RowCount)
+                    .Select(i => view.GetRowCellDisplayText(i, view.Columns["in"]) + "|" + view.GetRowCellDisplayText(i, view.Columns["curr_id"])));
             }
         }
 

@@ -192,6 +192,13 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
             }
         }
         /// <summary>
+        /// The saved customer shows in the lists at once.
+        /// </summary>
+        public override void Save() {
+            base.Save();
+            refresh_grid_controls();
+        }
+        /// <summary>
         /// Closing always succeeds and sends no refresh message.
         /// </summary>
         protected override bool TryClose() {

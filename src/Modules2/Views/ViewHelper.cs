@@ -3,9 +3,12 @@ using DevExpress.MVVM.Demos.Common.DataModel;
 using DevExpress.MVVM.Demos.Common.ViewModel;
 using DevExpress.Utils.MVVM;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using Market_Customers.Modules2.marketEntities3DataModel;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Market_Customers.Modules2.Views
@@ -115,6 +118,26 @@ namespace Market_Customers.Modules2.Views
             var binding = new Binding("EditValue", entity, property, true, DataSourceUpdateMode.OnPropertyChanged) { DataSourceNullValue = null };
             editor.DataBindings.Add(binding);
             return binding;
+        }
+
+        /// <summary>A transaction's sign ("in") as its document offers it.</summary>
+        public static readonly object Signs = new[] { new { ID = "-1", name = "له" }, new { ID = "1", name = "عليه" } };
+
+        /// <summary>
+        /// The transaction grid's columns show names as the transaction document does: the sign ("in"),
+        /// the currency ("curr_id") and the customer (the other fields); read again at each reload.
+        /// </summary>
+        public static void ShowNames(GridControl grid, params string[] fieldNames)
+        {
+            foreach (string field in fieldNames)
+            {
+                Func<object> names = field == "in" ? () => Signs
+                    : field == "curr_id" ? () => UnitOfWorkSource.GetUnitOfWorkFactory().CreateUnitOfWork().currencies.ToList()
+                    : (Func<object>)(() => UnitOfWorkSource.GetUnitOfWorkFactory().CreateUnitOfWork().customers.ToList());
+                var edit = new RepositoryItemLookUpEdit { DataSource = names(), DisplayMember = "name", ValueMember = "ID" };
+                View(grid).Columns[field].ColumnEdit = edit;
+                grid.DataSourceChanged += (s, e) => edit.DataSource = names();
+            }
         }
 
         public static void ShowLookUp<TEntity>(LookUpEdit editor, IEntitiesViewModel<TEntity> lookUp, string displayMember = "name") where TEntity : class

@@ -20,6 +20,7 @@ namespace Market_Customers.Modules2.Views.currencyView
         void Bind(currencyViewModel viewModel)
         {
             GridControl grid = ViewHelper.Grid(this, "ID", "الرقم", "cus_id", "الحساب", "date_", "التاريخ", "in", "النوع", "out", "المبلغ", "remarks", "البيان");
+            ViewHelper.ShowNames(grid, "cus_id", "in");
             ViewHelper.AddRow(ViewHelper.Form(this), "العملة", nameEdit);
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "حفظ", viewModel.Save, viewModel.CanSave);

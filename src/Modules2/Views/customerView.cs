@@ -30,6 +30,7 @@ namespace Market_Customers.Modules2.Views.customerView
         {
             viewModel = vm;
             transactionsGrid = ViewHelper.Grid(this, "date_", "التاريخ", "in", "النوع", "out", "المبلغ", "remarks", "البيان", "curr_id", "العملة", "t_cus_id", "إلى/من");
+            ViewHelper.ShowNames(transactionsGrid, "in", "curr_id", "t_cus_id");
             var form = ViewHelper.Form(this);
             ViewHelper.AddRow(form, "الإسم", nameEdit);
             ViewHelper.AddRow(form, "التلفون", gsmEdit);

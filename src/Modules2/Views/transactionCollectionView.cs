@@ -28,6 +28,7 @@ namespace Market_Customers.Modules2.Views.transactionCollectionView
             ViewHelper.View(grid).Columns["customer"].UnboundType = ViewHelper.View(grid).Columns["customer1"].UnboundType = UnboundColumnType.String;
             ViewHelper.View(grid).CustomUnboundColumnData += (s, e) =>
                 e.Value = (e.Column.FieldName == "customer" ? ((transaction)e.Row).customer : ((transaction)e.Row).customer1)?.name;
+            ViewHelper.ShowNames(grid, "in", "curr_id");
             var bar = ViewHelper.ButtonBar(this);
             ViewHelper.AddButton(bar, mvvmContext, "حركة جديدة", viewModel.NewTransaction1);
             ViewHelper.ListCommands(this, bar, mvvmContext, grid, viewModel, viewModel.refresh_sync, "sender_all_trans");

@@ -45,7 +45,7 @@ namespace Market_Customers.Modules2.Views.transactionView
             ViewHelper.ShowLookUp(customerEdit, viewModel.LookUpcustomers);
             ViewHelper.ShowLookUp(targetEdit, viewModel.LookUpcustomers);
             ViewHelper.ShowLookUp(currencyEdit, viewModel.LookUpcurrencies);
-            signEdit.Properties.DataSource = new[] { new { ID = "-1", name = "له" }, new { ID = "1", name = "عليه" } };
+            signEdit.Properties.DataSource = ViewHelper.Signs;
             signEdit.Properties.DisplayMember = "name";
             signEdit.Properties.ValueMember = "ID";
             signEdit.RefreshData();

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress's grid: a DataGridView showing its DataSource with the main view's Columns
-// (made from the source's columns when none are given), their display formats, and unbound columns
-// filled by CustomUnboundColumnData. Row handles are the rows' indexes. Grouping, band headers,
-// summaries in footers and custom drawing are not rebuilt: their settings are plain properties.
+// (made from the source's columns when none are given), their display formats, unbound columns
+// filled by CustomUnboundColumnData, and a lookup ColumnEdit's display text. Row handles are the
+// rows' indexes. Grouping, band headers, summaries in footers and custom drawing are not rebuilt:
+// their settings are plain properties.
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
@@ -93,10 +94,18 @@ namespace DevExpress.XtraGrid
                 View.RaiseCustomUnboundColumnData(args);
                 e.Value = args.Value;
             }
+            if (column.ColumnEdit is RepositoryItemLookUpEdit lookUp && lookUp.DataSource is IEnumerable items)
+            {
+                object value = e.Value;
+                e.Value = items.Cast<object>().Where(i => Convert.ToString(Member(i, lookUp.ValueMember)) == Convert.ToString(value))
+                    .Select(i => Member(i, lookUp.DisplayMember)).FirstOrDefault();
+            }
             if (e.Value is IFormattable formattable && column.DisplayFormat.FormatString.Length > 0)
                 e.Value = formattable.ToString(column.DisplayFormat.FormatString, CultureInfo.CurrentCulture);
             e.FormattingApplied = e.Value != null;
         }
+
+        static object Member(object item, string name) => TypeDescriptor.GetProperties(item)[name]?.GetValue(item);
     }
 
     public class GridGroupSummaryItem

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress's layout control: each layout item puts its control at the item's place,
-// with the item's text as a label on its right; the item that reaches the bottom grows with the
-// layout control.
+// with the item's text as a label on its right; the items that reach the bottom or span the width grow
+// with the layout control.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -60,13 +60,16 @@ namespace DevExpress.XtraLayout
         {
             if (Root == null)
                 return;
-            int bottom = Root.Items.Max(i => i.Location.Y + i.Size.Height);
+            int bottom = Root.Items.Max(i => i.Location.Y + i.Size.Height), right = Root.Items.Max(i => i.Location.X + i.Size.Width);
             foreach (LayoutControlItem item in Root.Items.OfType<LayoutControlItem>().Where(i => i.Control != null))
             {
                 int textWidth = item.TextVisible && !string.IsNullOrEmpty(item.Text) ? item.TextSize.Width + 8 : 0;
                 var bounds = new Rectangle(Margin + item.Location.X, Margin + item.Location.Y, item.Size.Width - textWidth - 4, item.Size.Height - 4);
                 item.Control.Bounds = bounds;
-                item.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+                // Items at the left edge keep their place, the others move with the right edge, so
+                // that no item grows over its neighbour; an item as wide as the control grows.
+                item.Control.Anchor = AnchorStyles.Top | (item.Location.X == 0 ? AnchorStyles.Left : 0)
+                    | (item.Location.X > 0 || item.Location.X + item.Size.Width == right ? AnchorStyles.Right : 0);
                 if (item.Location.Y + item.Size.Height == bottom)
                     item.Control.Anchor |= AnchorStyles.Bottom;
                 if (textWidth > 0)
