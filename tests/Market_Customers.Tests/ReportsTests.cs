@@ -31,6 +31,15 @@ namespace Market_Customers.Tests
 
         static XtraTabPage ReportsPage(XtraMain main) => main.Controls.OfType<XtraTabControl>().Single().TabPages.Cast<XtraTabPage>().Single(p => p.Controls[0] is Reports);
 
+        /// <summary>Opens the reports page of the main window, as its tab does.</summary>
+        static Reports Open(XtraMain main)
+        {
+            XtraTabPage page = ReportsPage(main);
+            ((XtraTabControl)page.Parent).SelectedTab = page;
+            Ledger.Pump();
+            return (Reports)page.Controls[0];
+        }
+
         [Fact]
         public void Statement_query_lists_own_rows_and_transfers_both_ways()
         {
@@ -48,15 +57,22 @@ namespace Market_Customers.Tests
         }
 
         [Fact]
-        public void Date_range_statement_starts_from_the_opening_balance()
+        public void Date_range_statement_starts_from_the_opening_balance_and_keeps_fractions()
         {
-            TestDb.Prepare();
-            var (a, _, _) = Data("range");
-            DataTable rows = new Reports().cust_tran(a.ToString(), "2025-03-01", "2025-03-06");
-            DataRow opening = rows.Rows[0];
-            Assert.Equal("رصيد سابق", opening["الوصف"]);
-            Assert.Equal(100.0, Convert.ToDouble(opening["عليه"]));
-            Assert.Equal(new[] { "30", "7" }, rows.Rows.Cast<DataRow>().Skip(1).Select(r => (Convert.ToDouble(r["عليه"]) + Convert.ToDouble(r["له"])).ToString()));
+            using (XtraMain main = Ledger.Start())
+            {
+                var (a, _, _) = Data("range");
+                Ledger.Transaction(a, "1", "0.25", date: "06-03-2025");
+                Reports reports = Open(main);
+                Field<SearchLookUpEdit>(reports, "lookUpEdit1").EditValue = a;
+                Field<DateTimePicker>(reports, "dateTimePicker1").Value = new DateTime(2025, 3, 1);
+                Field<DateTimePicker>(reports, "dateTimePicker2").Value = new DateTime(2025, 3, 6);
+                Field<SimpleButton>(reports, "button2").PerformClick();
+                var view = (GridView)Field<GridControl>(reports, "gridControl1").MainView;
+                var local = Enumerable.Range(0, view.RowCount).Where(i => (string)view.GetRowCellValue(i, "العملة") == "محلي").ToList();
+                Assert.Equal("رصيد سابق", view.GetRowCellValue(local[0], "الوصف"));
+                Assert.Equal(new[] { 100.0, 70.0, 70.25 }, local.Select(i => Convert.ToDouble(view.GetRowCellValue(i, "الرصيد"))));
+            }
         }
 
         [Fact]
@@ -83,15 +99,12 @@ namespace Market_Customers.Tests
             using (XtraMain main = Ledger.Start())
             {
                 var (a, _, _) = Data("running");
-                XtraTabPage page = ReportsPage(main);
-                var tabs = (XtraTabControl)page.Parent;
-                tabs.SelectedTab = page;
-                var reports = (Reports)page.Controls[0];
-                Ledger.Pump();
+                var reports = Open(main);
+                var tabs = (XtraTabControl)reports.Parent.Parent;
                 var customer = Field<SearchLookUpEdit>(reports, "lookUpEdit1");
                 var grid = Field<GridControl>(reports, "gridControl1");
                 var view = (GridView)grid.MainView;
-                Field<DevExpress.XtraEditors.GridLookUpEdit>(reports, "LookUpEdit2").EditValue = null;
+                Field<GridLookUpEdit>(reports, "LookUpEdit2").EditValue = null;
                 customer.EditValue = a;
                 Assert.Equal(new[] { 100.0, 70.0, 120.0 }, Enumerable.Range(0, view.RowCount)
                     .Where(i => (string)view.GetRowCellValue(i, "العملة") == "محلي").Select(i => Convert.ToDouble(view.GetRowCellValue(i, "الرصيد"))));
@@ -112,6 +125,12 @@ namespace Market_Customers.Tests
 
                 Field<BarButtonItem>(reports, "barButtonItem5").PerformClick();
                 Assert.Equal(0, tabs.SelectedIndex);
+
+                // Opened again, the page offers the customers and groups added meanwhile.
+                var (late, _, lateGroup) = Data("late");
+                Open(main);
+                Assert.Contains(late, ((BindingSource)customer.Properties.DataSource).Cast<DataRowView>().Select(r => (long)r["ID"]));
+                Assert.Contains(lateGroup, ((BindingSource)Field<GridLookUpEdit>(reports, "LookUpEdit2").Properties.DataSource).Cast<DataRowView>().Select(r => (long)r["ID"]));
             }
         }
     }
