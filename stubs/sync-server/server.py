@@ -98,7 +98,7 @@ class Handler(BaseHTTPRequestHandler):
                 doc = dict(body, id=(docs[-1]["id"] + 1 if docs else 1), ts=now())
                 docs.append(doc)
                 save(data)
-                return self.reply(200, {"id": doc["id"], "ts": doc["ts"]})
+                return self.reply(200, {"id": doc["id"], "ts": doc["ts"], "count": len(docs)})
         self.reply(404, {"error": "not found"})
 
     def log_message(self, fmt, *args):

@@ -1,11 +1,16 @@
+using DevExpress.Mvvm;
 using Market_Customers.app_code.sync;
 using Market_Customers.app_code.sync.YourApp.Online;
 using Market_Customers.Modules2.marketEntities3DataModel;
 using Market_Customers.Properties;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Market_Customers.Tests
@@ -59,17 +64,42 @@ namespace Market_Customers.Tests
                     + "print(Market_Customers.app_code.sync.SecretStore.LoadPrefs(\"online_client\", false, true));";
                 Assert.Equal(new[] { "True", "True" }, OtherDevice(folder, device).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
 
-                long customer = Ledger.Customer("synced " + id, 2);
+                long customer = Ledger.Add(new customer { name = "synced " + id, gsm = "0509999999", g_id = 2 });
                 Ledger.Transaction(customer, "-1", "65", currency: 1, date: "03-04-2026");
                 Assert.True(firestore_db2.Sync(new fun(), null));
+                // The document count is the server's, with the document just pushed.
+                string docs = new WebClient().DownloadString(Server + "accounts/" + Uri.EscapeDataString(owner) + "/docs?after=0");
+                Assert.Equal("عدد المستندات: " + JObject.Parse(docs)["count"], SecretStore.LoadPrefs("online_data_cnt", "", true));
 
                 string read = Sync + "var f = new Market_Customers.fun();"
-                    + "print(f.excute_query(\"select a.name||'|'||g.name||'|'||t.[in]||'|'||t.out||'|'||t.date_||'|'||c.name from transactions t join customers a on a.id=t.cus_id join groups g on g.id=a.g_id join currency c on c.id=t.curr_id\"));"
-                    + "f.excute_query_(\"update transactions set out='70'\");" + Sync;
-                Assert.Equal(new[] { "True", "synced " + id + "|موردين|-1|65|03-04-2026|دولار", "True" },
+                    + "print(f.excute_query(\"select a.name||'|'||a.gsm||'|'||g.name||'|'||t.[in]||'|'||t.out||'|'||t.date_||'|'||c.name from transactions t join customers a on a.id=t.cus_id join groups g on g.id=a.g_id join currency c on c.id=t.curr_id\"));"
+                    + "f.excute_query_(\"update transactions set out='70'\"); f.excute_query_(\"insert into customers (name, g_id) values ('O''Neil', 0)\");" + Sync;
+                Assert.Equal(new[] { "True", "synced " + id + "|0509999999|موردين|-1|65|03-04-2026|دولار", "True" },
                     OtherDevice(folder, read).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
 
-                Assert.True(firestore_db2.Sync(new fun(), null));
+                // The name with a quote stops the pull at that document: the status screen keeps
+                // the error, once, until a sync succeeds.
+                var status = new OnlineStatusForm();
+                object Private(string name) => typeof(OnlineStatusForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(status);
+                // The page, loaded, first shows the user's status; its timer's refresh (a ping of
+                // www.google.com, then a sync of its own) is not wanted here.
+                ((Timer)Private("timer1")).Interval = int.MaxValue;
+                IntPtr handle = status.Handle;
+                for (int i = 0; i < 100 && ((RichTextBox)Private("infoName")).Text.Length == 0; i++)
+                {
+                    Ledger.Pump();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.False(firestore_db2.Sync(new fun(), status));
+                Ledger.Pump();
+                string shown = ((RichTextBox)Private("infoName")).Text;
+                Assert.StartsWith("\nError: ", shown);
+                Assert.Equal(shown.IndexOf("Error"), shown.LastIndexOf("Error"));
+                Settings.Default.sync_server_uri = "http://127.0.0.1:9/";
+                Assert.False(firestore_db2.Sync(new fun(), status));
+                Ledger.Pump();
+                shown = ((RichTextBox)Private("infoName")).Text;
+                Assert.Equal(shown.IndexOf("Error"), shown.LastIndexOf("Error"));
                 using (var context = new marketEntities3())
                     Assert.Equal("70", context.transactions.Single(t => t.cus_id == customer).@out);
             }
@@ -77,6 +107,23 @@ namespace Market_Customers.Tests
             {
                 SecretStore.SavePrefs("online_user", "", true);
                 SecretStore.SavePrefs("online_server", false, true);
+            }
+        }
+
+        [Fact]
+        public void Lists_reload_after_a_sync_from_the_sync_page()
+        {
+            using (Ledger.Start())
+            {
+                var balances = Ledger.Open<Modules2.ViewModels.cus_currCollectionViewModel>("cus_currCollectionView");
+                var transactions = Ledger.Open<Modules2.ViewModels.transactionCollectionViewModel>("transactionCollectionView");
+                long customer = Ledger.Customer("arrived by sync");
+                long transaction = Ledger.Transaction(customer, "1", "5");
+                // What XtraMain.start_firestore sends when the sync page's sync ends.
+                Messenger.Default.Send("This message is sent from the sync", "sender_refresh");
+                Ledger.Pump();
+                Assert.Contains(balances.Entities, x => x.ID == customer);
+                Assert.Contains(transactions.Entities, t => t.ID == transaction);
             }
         }
 

@@ -75,7 +75,8 @@ namespace Market_Customers.Modules2.Views
 
         /// <summary>
         /// What an editable module's list offers besides "new": open (also by double-click),
-        /// delete, reload and sync; it shows the list and reloads on the token.
+        /// delete, reload and sync; it shows the list and reloads on the token and after a sync
+        /// from the sync page.
         /// </summary>
         public static void ListCommands<TEntity, TPrimaryKey, TUnitOfWork>(Control view, FlowLayoutPanel bar, MVVMContext context, GridControl grid,
             CollectionViewModel<TEntity, TPrimaryKey, TUnitOfWork> viewModel, Action sync, string token)
@@ -88,7 +89,7 @@ namespace Market_Customers.Modules2.Views
             AddButton(bar, context, "مزامنة", sync);
             ShowEntities(grid, viewModel);
             View(grid).DoubleClick += (s, e) => viewModel.Edit(viewModel.SelectedEntity);
-            ReloadOn(view, viewModel.Refresh, token);
+            ReloadOn(view, viewModel.Refresh, token, "sender_refresh");
         }
 
         /// <summary>Runs reload on the view's thread whenever one of the tokens is sent.</summary>

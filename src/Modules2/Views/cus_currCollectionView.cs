@@ -32,7 +32,7 @@ namespace Market_Customers.Modules2.Views.cus_currCollectionView
             ViewHelper.AddButton(bar, mvvmContext, "مزامنة", viewModel.refresh_sync);
             ViewHelper.ShowEntities(grid, viewModel);
             ViewHelper.View(grid).DoubleClick += (s, e) => viewModel.EditCustomer();
-            ViewHelper.ReloadOn(this, viewModel.Refresh, "sender2", "sender3", "sender4", "sender41");
+            ViewHelper.ReloadOn(this, viewModel.Refresh, "sender2", "sender3", "sender4", "sender41", "sender_refresh");
         }
     }
 }

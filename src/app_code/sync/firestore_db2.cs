@@ -61,12 +61,18 @@ namespace Market_Customers.app_code.sync.YourApp.Online
             if (response.StatusCode == HttpStatusCode.NotFound)
                 return null;
             if (response.StatusCode != HttpStatusCode.OK)
-                throw new InvalidOperationException("Error: " + (response.ErrorMessage ?? response.Content));
+                throw new InvalidOperationException(response.ErrorMessage ?? response.Content);
             return (JObject)Parse(response.Content);
         }
 
+        /// <summary>
+        /// Shows the error in red on the status screen, where it stays until a sync succeeds; "Error: "
+        /// stands once before it (Mono's own network errors already begin with it).
+        /// </summary>
         static void ShowError(string message)
         {
+            if (!message.StartsWith("Error"))
+                message = "Error: " + message;
             UI(() => activity_online_status?.SetMessage2("\n" + message));
         }
 
@@ -81,7 +87,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
             string un = Un(SecretStore.LoadPrefs("PREF_ACCOUNT_NAME", "", true));
             if (un.Length == 0)
             {
-                ShowError("Error: no account");
+                ShowError("no account");
                 return false;
             }
             try
@@ -100,7 +106,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                 }
                 if ((int?)user["block"] == 1)
                 {
-                    ShowError("Error: blocked");
+                    ShowError("blocked");
                     return false;
                 }
                 string p_un = (string)user["p_un"];
@@ -130,12 +136,13 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                     SecretStore.SavePrefs("online_data_last_time", now, true);
                     SecretStore.SavePrefs("online_last_time", now, true);
                 }
-                UI(() => activity_online_status?.SetUserStatus());
+                if (done)
+                    UI(() => activity_online_status?.SetUserStatus());
                 return done;
             }
             catch (Exception ex)
             {
-                ShowError("Error: " + ex.Message);
+                ShowError(ex.Message);
                 return false;
             }
         }
@@ -163,7 +170,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                         string result = sqlite.execute_transactions_batch_Sync(sqls.ToArray(), maxActionId);
                         if (result != "1" && result != "0")
                         {
-                            ShowError("Error: " + result);
+                            ShowError(result);
                             return false;
                         }
                     }
@@ -185,7 +192,8 @@ namespace Market_Customers.app_code.sync.YourApp.Online
             var rows = new Dictionary<string, JObject>();
             foreach (string select in PushSelects)
             {
-                foreach (JObject row in JArray.Parse(f.GetDataQueryJson(select, null)))
+                // Every value as the text it is stored as; "^" separates a document's entries.
+                foreach (JObject row in JArray.Parse(f.GetDataQueryJsonArray(select).ToString(Formatting.None).Replace("^", "-")))
                 {
                     rows[row["action_id_"].ToString()] = row;
                     row.Remove("action_id_");
@@ -214,10 +222,12 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                 IRestResponse response = Call(Method.POST, "accounts/" + Uri.EscapeDataString(firestore_db.p_un) + "/docs", doc);
                 if (response.StatusCode != HttpStatusCode.OK)
                 {
-                    ShowError("Error: " + (response.ErrorMessage ?? response.Content));
+                    ShowError(response.ErrorMessage ?? response.Content);
                     return false;
                 }
-                string ts = (string)Parse(response.Content)["ts"];
+                JToken answer = Parse(response.Content);
+                string ts = (string)answer["ts"];
+                SecretStore.SavePrefs("online_data_cnt", "عدد المستندات: " + (string)answer["count"], true);
                 SecretStore.SavePrefs("online_last_time", ts, true);
                 SecretStore.SavePrefs("online_data_last_time", ts, true);
             }
@@ -242,7 +252,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
             }
             catch (Exception ex)
             {
-                ShowError("Error: " + ex.Message);
+                ShowError(ex.Message);
             }
         }
 
@@ -258,7 +268,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
             if (response.StatusCode == HttpStatusCode.OK)
                 await FetchUsersAsync();
             else
-                ShowError("Error: " + (response.ErrorMessage ?? response.Content));
+                ShowError(response.ErrorMessage ?? response.Content);
         }
     }
 }
