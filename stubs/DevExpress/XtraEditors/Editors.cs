@@ -259,7 +259,8 @@ namespace DevExpress.XtraEditors
             if (showing || list.DataSource == null)
                 return;
             showing = true;
-            // A bound ComboBox may move from an item to the first one on the first -1; the second clears it.
+            // A bound ComboBox may move from an item to the first one on the first -1; the second
+            // clears it.
             list.SelectedIndex = -1;
             list.SelectedIndex = -1;
             if (editValue != null)
