@@ -68,7 +68,16 @@ namespace Market_Customers.Tests
                 long id = created.Entity.ID;
                 // Saving reloads the balances list.
                 Assert.Contains(list.Entities, x => x.ID == id && x.name == "customer new");
-                Ledger.Transaction(id, "1", "10", currency: 1);
+                // A transaction saved with a plain save shows in the new customer's document once closed.
+                created.NewTransaction1_();
+                var tx = Ledger.Last<transactionViewModel>();
+                tx.Entity.@in = "1";
+                tx.Entity.@out = "10";
+                tx.Entity.curr_id = 1;
+                tx.Save();
+                tx.Close();
+                Ledger.Pump();
+                Assert.Equal(new[] { "10" }, created.CustomerTransactions.Entities.Select(t => t.@out));
 
                 list.Refresh();
                 list.SelectedEntity = Row(list, id, 1);
@@ -153,8 +162,8 @@ namespace Market_Customers.Tests
             {
                 long a = Ledger.Customer("names A"), b = Ledger.Customer("names B");
                 Ledger.Transaction(a, "1", "10", currency: 1, target: b);
+                // Opened with no CustomerCurrency message, the document lists the customer's rows.
                 var customer = Ledger.Open<customerViewModel>("customerView", a);
-                customer.ShowForCustomer(a);
                 Ledger.Pump();
                 var view = (GridView)Control<GridControl>(customer, "transactionsGrid").MainView;
                 Assert.Equal(new[] { "عليه", "دولار", "names B" }, new[] { "in", "curr_id", "t_cus_id" }.Select(f => view.GetRowCellDisplayText(0, view.Columns[f])));

@@ -58,8 +58,16 @@ namespace Market_Customers.Modules2.Views.customerView
                 ShowBalance();
             }));
             Disposed += (s, e) => Messenger.Default.Unregister<CustomerCurrencySelected>(this, "sender_cus_id");
-            ViewHelper.ReloadOn(this, () => { vm.CustomerTransactions?.Refresh(); ShowBalance(); }, "sender_remarks", "sender4");
+            ViewHelper.ReloadOn(this, () => { ShowTransactions(); vm.CustomerTransactions?.Refresh(); ShowBalance(); }, "sender_remarks", "sender4");
+            ShowTransactions();
             ShowBalance();
+        }
+
+        /// <summary>The saved customer's transactions, however the document was opened.</summary>
+        void ShowTransactions()
+        {
+            if (viewModel.Entity != null && !viewModel.IsNew())
+                viewModel.ShowForCustomer(viewModel.Entity.ID);
         }
 
         /// <summary>The customer's rows of the cus_curr view, one per currency.</summary>
