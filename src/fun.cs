@@ -76,18 +76,19 @@ namespace Market_Customers
             return "'" + x + "'";
         }
 
-        public string excute_query(string sql)
+        public string excute_query(string sql, IDictionary<string, object> parameters = null)
         {
 
             string _result = null;
             try
             {
-                _result = Db.Instance.Scalar<string>(sql, null);
+                _result = Db.Instance.Scalar<string>(sql, null, parameters);
                 return _result;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                exception = ex.Message;
                 return _result;
             }
         }

@@ -124,9 +124,9 @@ namespace Market_Customers
         {
             return Db.Instance.TRx(sql_s);
         }
-        public string execute_transactions_batch_Sync(string[] sql_s, int maxActionId)
+        public string execute_transactions_batch_Sync(string[] sql_s, int maxActionId, IDictionary<string, object> parameters = null)
         {
-            return Db.Instance.TRx_Sync(sql_s, maxActionId);
+            return Db.Instance.TRx_Sync(sql_s, maxActionId, parameters);
         }
         /// <summary>
         /// Returns 0 when the statement fails and puts the message in exception.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Windows.Forms;
 using System.Data;
@@ -46,15 +47,20 @@ namespace Market_Customers.app_code.sync
         // ==================== Non-Query ====================
         public int Exec(string sql)
         {
-            // Exec takes this lock while ExecAsync, ScalarAsync and the async paths take the
-            // semaphore, so an Exec call does not wait for async work on the same connection.
-            lock (this)
+            // Exec takes the same semaphore as ExecAsync, ScalarAsync and the other paths, so it
+            // waits for async work on the same connection.
+            _semaphore.Wait();
+            try
             {
                 using (var c = Conn.CreateCommand())
                 {
                     c.CommandText = sql;
                     return c.ExecuteNonQuery();
                 }
+            }
+            finally
+            {
+                _semaphore.Release();
             }
         }
 
@@ -90,9 +96,7 @@ namespace Market_Customers.app_code.sync
                     if (obj == null || obj is DBNull)
                         return defaultValue;
 
-                    // Uses the current culture, unlike ConvertValue, so text such as "1.5" may
-                    // convert differently here than in Scalar.
-                    return (T)Convert.ChangeType(obj, typeof(T));
+                    return ConvertValue<T>(obj, defaultValue);
                 }
             }
             finally
@@ -101,14 +105,27 @@ namespace Market_Customers.app_code.sync
             }
         }
 
-        // ==================== Scalar with shared command ====================
-        public T Scalar<T>(string sql, T defaultValue = default)
+        // ==================== Scalar ====================
+        public T Scalar<T>(string sql, T defaultValue = default, IDictionary<string, object> parameters = null)
         {
-            // Uses the shared command with no lock or semaphore, so calls overlapping with TRx,
-            // TRx_Sync or each other overwrite its text and transaction.
-            cmd.CommandText = sql;
-            var v = cmd.ExecuteScalar();
-            return (v == null || Convert.IsDBNull(v)) ? defaultValue : ConvertValue<T>(v, defaultValue);
+            // A command of its own under the semaphore, so it waits for TRx and TRx_Sync rather
+            // than overwriting their command or running inside their transaction.
+            _semaphore.Wait();
+            try
+            {
+                using (var c = Conn.CreateCommand())
+                {
+                    c.CommandText = sql;
+                    foreach (var p in parameters ?? new Dictionary<string, object>())
+                        c.Parameters.AddWithValue(p.Key, p.Value);
+                    var v = c.ExecuteScalar();
+                    return (v == null || Convert.IsDBNull(v)) ? defaultValue : ConvertValue<T>(v, defaultValue);
+                }
+            }
+            finally
+            {
+                _semaphore.Release();
+            }
         }
 
         public T ScalarNoLock<T>(string sql, T defaultValue = default)
@@ -134,9 +151,9 @@ namespace Market_Customers.app_code.sync
         /// Runs through f rather than this connection, and defaultValue is never used; a DBNull
         /// result throws.
         /// </summary>
-        public long ScalarInt64(fun f, string sql, long defaultValue = 0)
+        public long ScalarInt64(fun f, string sql, long defaultValue = 0, IDictionary<string, object> parameters = null)
         {
-            return Convert.ToInt64(f.excute_query(sql));
+            return Convert.ToInt64(f.excute_query(sql, parameters));
         }
 
         // ==================== Fetch ====================
@@ -173,30 +190,38 @@ namespace Market_Customers.app_code.sync
             string r = "0";
             if (sql_s == null || sql_s.Length == 0) return r;
 
-            using (var sqlTran = Conn.BeginTransaction(IsolationLevel.ReadCommitted))
-                try
-                {
-                    // The shared command is bound to this transaction; any other use of it before
-                    // the transaction is detached runs inside the batch.
-                    cmd.Transaction = sqlTran;
-                    foreach (string s in sql_s)
+            _semaphore.Wait();
+            try
+            {
+                using (var sqlTran = Conn.BeginTransaction(IsolationLevel.ReadCommitted))
+                    try
                     {
-                        cmd.CommandText = s;
-                        cmd.ExecuteNonQuery();
-                    }
+                        // The shared command is bound to this transaction; the semaphore keeps every
+                        // other command on the connection out until the batch ends.
+                        cmd.Transaction = sqlTran;
+                        foreach (string s in sql_s)
+                        {
+                            cmd.CommandText = s;
+                            cmd.ExecuteNonQuery();
+                        }
 
-                    sqlTran.Commit();
-                    cmd.Transaction = null;
-                    r = "1";
-                }
-                catch (Exception ex)
-                {
-                    r = ex.Message;
-                    // A failed rollback is swallowed so the original error message is the one
-                    // returned.
-                    try { sqlTran.Rollback(); } catch { }
-                    cmd.Transaction = null;
-                }
+                        sqlTran.Commit();
+                        cmd.Transaction = null;
+                        r = "1";
+                    }
+                    catch (Exception ex)
+                    {
+                        r = ex.Message;
+                        // A failed rollback is swallowed so the original error message is the one
+                        // returned.
+                        try { sqlTran.Rollback(); } catch { }
+                        cmd.Transaction = null;
+                    }
+            }
+            finally
+            {
+                _semaphore.Release();
+            }
             return r;
         }
 
@@ -206,41 +231,53 @@ namespace Market_Customers.app_code.sync
         /// commit, "0" for a null or empty batch (nothing runs, nothing is deleted), or the
         /// exception message.
         /// </summary>
-        public string TRx_Sync(string[] sql_s, int maxActionId)
+        public string TRx_Sync(string[] sql_s, int maxActionId, IDictionary<string, object> parameters = null)
         {
             string r = "0";
             if (sql_s == null || sql_s.Length == 0) return r;
 
-            using (var sqlTran = Conn.BeginTransaction(IsolationLevel.ReadCommitted))
-                try
-                {
-                    cmd.Transaction = sqlTran;
-                    foreach (string s in sql_s)
+            _semaphore.Wait();
+            try
+            {
+                using (var sqlTran = Conn.BeginTransaction(IsolationLevel.ReadCommitted))
+                    try
                     {
-                        cmd.CommandText = s;
+                        cmd.Transaction = sqlTran;
+                        // The values of the parameters that the statements name.
+                        foreach (var p in parameters ?? new Dictionary<string, object>())
+                            cmd.Parameters.AddWithValue(p.Key, p.Value);
+                        foreach (string s in sql_s)
+                        {
+                            cmd.CommandText = s;
+                            cmd.ExecuteNonQuery();
+                        }
+
+                        // Removes only rows with init=0 and an id above maxActionId; rows at or below
+                        // that id stay.
+                        cmd.CommandText = string.Format(
+                            "delete from table_action where init=0 and id>{0}",
+                            maxActionId
+                        );
                         cmd.ExecuteNonQuery();
+
+                        // Commit comes before detaching the transaction, and the catch detaches too,
+                        // so the shared command never keeps a finished transaction.
+                        sqlTran.Commit();
+                        cmd.Transaction = null;
+                        r = "1";
                     }
-
-                    // Removes only rows with init=0 and an id above maxActionId; rows at or below
-                    // that id stay.
-                    cmd.CommandText = string.Format(
-                        "delete from table_action where init=0 and id>{0}",
-                        maxActionId
-                    );
-                    cmd.ExecuteNonQuery();
-
-                    // Commit comes before detaching the transaction, and the catch detaches too,
-                    // so the shared command never keeps a finished transaction.
-                    sqlTran.Commit();
-                    cmd.Transaction = null;
-                    r = "1";
-                }
-                catch (Exception ex)
-                {
-                    r = ex.Message;
-                    try { sqlTran.Rollback(); } catch { }
-                    cmd.Transaction = null;
-                }
+                    catch (Exception ex)
+                    {
+                        r = ex.Message;
+                        try { sqlTran.Rollback(); } catch { }
+                        cmd.Transaction = null;
+                    }
+            }
+            finally
+            {
+                cmd.Parameters.Clear();
+                _semaphore.Release();
+            }
             return r;
         }
 

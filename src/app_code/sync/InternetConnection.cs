@@ -14,21 +14,23 @@ namespace Market_Customers.app_code.sync
       bool pingable = false;
       try
       {
-        Ping ping_server = new Ping();
-        string host_name = "www.google.com";
-        byte[] buffer = new byte[32];
-
-        int timeout = 1000;
-        PingOptions po = new PingOptions();
-
-        PingReply objPinResult = ping_server.Send(host_name, timeout, buffer, po);
-        if (objPinResult.Status == IPStatus.Success)
+        using (Ping ping_server = new Ping())
         {
-          pingable = true;
-        }
-        else
-        {
-          pingable = false;
+          string host_name = "www.google.com";
+          byte[] buffer = new byte[32];
+
+          int timeout = 1000;
+          PingOptions po = new PingOptions();
+
+          PingReply objPinResult = ping_server.Send(host_name, timeout, buffer, po);
+          if (objPinResult.Status == IPStatus.Success)
+          {
+            pingable = true;
+          }
+          else
+          {
+            pingable = false;
+          }
         }
       }
       catch (Exception)

@@ -385,16 +385,16 @@ namespace Market_Customers.app_code.sync
         /// <returns></returns>
         public string TimestampToDate(string ts)
         {
-            // DateTime.Parse throws on an empty or unparseable value; callers rely on the
-            // surrounding try in SetUserStatus, so one bad pref blanks the whole status text.
-            var epochSeconds = DateTime.Parse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
+            // An empty or unparseable value (a pref not saved yet) shows as empty text, so the
+            // rest of the status text still shows.
+            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var epochSeconds)) return "";
             var localDt = epochSeconds.ToLocalTime();
             return localDt.ToString("yyyy-MM-dd");
         }
 
         public string TimestampToDate_time(string ts)
         {
-            var epochSeconds = DateTime.Parse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal);
+            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var epochSeconds)) return "";
             var localDt = epochSeconds.ToLocalTime();
             return localDt.ToString("yyyy-MM-dd HH:mm:ss");
         }

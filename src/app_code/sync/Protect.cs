@@ -42,11 +42,13 @@ namespace Market_Customers.app_code.sync
 
         using (var aes = AesCreateEcb())
         {
+          aes.Mode = CipherMode.CBC;
           aes.Key = s_aesKey;
+          aes.GenerateIV();
           using (var enc = aes.CreateEncryptor())
           {
             var outBytes = enc.TransformFinalBlock(data, 0, data.Length);
-            return Convert.ToBase64String(outBytes);
+            return Convert.ToBase64String(aes.IV) + ":" + Convert.ToBase64String(outBytes);
           }
         }
       }
@@ -61,10 +63,17 @@ namespace Market_Customers.app_code.sync
       try
       {
         if (string.IsNullOrWhiteSpace(encryptedText)) return null;
-        var data = Convert.FromBase64String(encryptedText);
+        // "iv:data" in CBC mode; a value without an IV was written in ECB mode and still reads.
+        var parts = encryptedText.Split(':');
+        var data = Convert.FromBase64String(parts[parts.Length - 1]);
 
         using (var aes = AesCreateEcb())
         {
+          if (parts.Length == 2)
+          {
+            aes.Mode = CipherMode.CBC;
+            aes.IV = Convert.FromBase64String(parts[0]);
+          }
           aes.Key = s_aesKey;
           using (var dec = aes.CreateDecryptor())
           {

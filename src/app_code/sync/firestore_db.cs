@@ -54,6 +54,8 @@ namespace Market_Customers.app_code.sync
         };
         public readonly string[] BaseTables = new string[] { "currencyX", "item_type", "groupsX", "cus_type", "branches", "users", "tax", "units", "account_tree", "customers" };//base tables are transfered in batch after fetching data,customers index must be ignored
         static Dictionary<string, HashSet<string>> _nameCache = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>The values of the parameters (@p0, @p1, ...) that the statements of Prepare_Query_List name.</summary>
+        public readonly Dictionary<string, object> query_params = new Dictionary<string, object>();
         public firestore_db(fun f, bool fireInit, OnlineStatusForm onlineStatusView)
         {
             this.f = f;
@@ -264,7 +266,7 @@ namespace Market_Customers.app_code.sync
 
         public static string GetBillsCond(string online_ref2)
         {
-            return " where online_ref2='" + online_ref2 + "'" + (online_ref2 == "" ? " and online_ref2 is not null " : " ");
+            return " where online_ref2='" + online_ref2.Replace("'", "''") + "'" + (online_ref2 == "" ? " and online_ref2 is not null " : " ");
         }
         public static string GetBillTransactionsCond(string p_table, string online_ref2)
         {
@@ -280,22 +282,31 @@ namespace Market_Customers.app_code.sync
             return ref_no.Split(':').Last();
         }
 
+        /// <summary>Keeps the value for the statements and gives the name of its parameter.</summary>
+        string Param(object value)
+        {
+            string name = "@p" + query_params.Count;
+            query_params[name] = value;
+            return name;
+        }
+
         public List<string> Prepare_Query_List(string table_name,
             string action_, string table_cond_,
             string json, string c_json, string ref_no_)
         {
 
             List<string> query_full_List = new List<string>();
+            query_params.Clear();
 
             if (action_ == "query")
             {
                 string[] query_list = table_cond_.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int k = 0; k < query_list.Length; k++)
                 {
-                    // Safety: allow safe create/drop/delete prefixes without quotes
+                    // Safety: allow safe create prefixes and the listed drop/delete statements, without quotes
                     var sql = query_list[k];
                     if ((sql.StartsWith("create table if not exists") && !sql.Contains("'") && sql.Trim().EndsWith("where 1=2"))
-                         || valid_drop.Any(sql.StartsWith)
+                         || valid_drop.Contains(sql)
                          && !sql.Contains("'"))
                     {
                         if (sql.StartsWith("delete"))
@@ -305,50 +316,50 @@ namespace Market_Customers.app_code.sync
 
                         }
                         if(sql == "delete_bills")
-                            query_full_List.Add("delete from bills where  (date_)<=date('" + GetClosingDate(ref_no_) + "','-1 day')");//يجب الحذف اولا لتصحيح الرقم المرجعى
+                            query_full_List.Add("delete from bills where  (date_)<=date(" + Param(GetClosingDate(ref_no_)) + ",'-1 day')");//يجب الحذف اولا لتصحيح الرقم المرجعى
                         
                         else
                         
                             if(sql == "delete_bill_transactions")
-                            query_full_List.Add("delete from bill_transactions where bill_id in (select id from bills a where  (a.date_)<=date('" + GetClosingDate(ref_no_) + "','-1 day'))");
+                            query_full_List.Add("delete from bill_transactions where bill_id in (select id from bills a where  (a.date_)<=date(" + Param(GetClosingDate(ref_no_)) + ",'-1 day'))");
                         
                         else 
                             
                             if(sql == "delete_transactions")
-                            query_full_List.Add("delete from transactions where strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date('" + GetClosingDate(ref_no_) + "','-1 day')");
+                            query_full_List.Add("delete from transactions where strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date(" + Param(GetClosingDate(ref_no_)) + ",'-1 day')");
                         
                         else
 
                             if (sql == "delete_transactions_yearly" || sql== "delete_transactions_d_yearly")
                         {
                             string table=(sql == "delete_transactions_yearly") ? "transactions" : "transactions_d";
-                            query_full_List.Add("delete from "+ table + " where strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date('" + GetClosingDate(ref_no_,1) + "','-1 day')");
+                            query_full_List.Add("delete from "+ table + " where strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date(" + Param(GetClosingDate(ref_no_,1)) + ",'-1 day')");
                         }
                         else
                             if (sql == "update_transactions_yearly")
                         {
-                            query_full_List.Add("update transactions set f1=0 WHERE f1 is null and strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date('" + GetClosingDate(ref_no_,1) + "','-1 day')");
+                            query_full_List.Add("update transactions set f1=0 WHERE f1 is null and strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2)) <=date(" + Param(GetClosingDate(ref_no_,1)) + ",'-1 day')");
                         }
                         else
                             if (sql == "delete_transactions_cus_curr" || sql == "delete_transactions_d_cus_curr")
                         {
                             string table = (sql == "delete_transactions_cus_curr") ? "transactions" : "transactions_d";
-                            query_full_List.Add("delete from " + table + " where cus_id=(select id from customers where name='" + GetClosingDate(ref_no_,2) + "') and t_cus_id is  null "
-                                    + "and date(strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2))) <='" + GetClosingDate(ref_no_,1) + "'" +
-                                    $" and curr_id=ifnull((select d.id from currency d where d.name='{GetClosingDate(ref_no_, 3)}'),0)" +
-                                    " and id <>(select max(id) from transactions  where cus_id=(select id from customers where name='" + GetClosingDate(ref_no_, 2) + "')" +
-                                    $" and curr_id=ifnull((select d.id from currency d where d.name='{GetClosingDate(ref_no_, 3)}'),0))");
+                            query_full_List.Add("delete from " + table + " where cus_id=(select id from customers where name=" + Param(GetClosingDate(ref_no_,2)) + ") and t_cus_id is  null "
+                                    + "and date(strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2))) <=" + Param(GetClosingDate(ref_no_,1)) +
+                                    $" and curr_id=ifnull((select d.id from currency d where d.name={Param(GetClosingDate(ref_no_, 3))}),0)" +
+                                    " and id <>(select max(id) from transactions  where cus_id=(select id from customers where name=" + Param(GetClosingDate(ref_no_, 2)) + ")" +
+                                    $" and curr_id=ifnull((select d.id from currency d where d.name={Param(GetClosingDate(ref_no_, 3))}),0))");
 
                             }
                         else
                             if (sql == "update_transactions_cus_curr")
                         {
                             query_full_List.Add("update transactions set f1=0 WHERE f1 is null and " +
-                                    "  cus_id=(select id from customers where name='" + GetClosingDate(ref_no_,2) + "') and t_cus_id is  null  "
-                                    + "and date(strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2))) <='" + GetClosingDate(ref_no_,1) + "'" +
-                                    $" and curr_id=ifnull((select d.id from currency d where d.name='{GetClosingDate(ref_no_, 3)}'),0)" +
-                                    " and id <>(select max(id) from transactions  where cus_id=(select id from customers where name='" + GetClosingDate(ref_no_, 2) + "')" +
-                                    $" and curr_id=ifnull((select d.id from currency d where d.name='{GetClosingDate(ref_no_, 3)}'),0))");
+                                    "  cus_id=(select id from customers where name=" + Param(GetClosingDate(ref_no_,2)) + ") and t_cus_id is  null  "
+                                    + "and date(strftime('%Y-%m-%d',substr(date_,7,4)||'-'||substr(date_,4,2)||'-'||substr(date_,1,2))) <=" + Param(GetClosingDate(ref_no_,1)) +
+                                    $" and curr_id=ifnull((select d.id from currency d where d.name={Param(GetClosingDate(ref_no_, 3))}),0)" +
+                                    " and id <>(select max(id) from transactions  where cus_id=(select id from customers where name=" + Param(GetClosingDate(ref_no_, 2)) + ")" +
+                                    $" and curr_id=ifnull((select d.id from currency d where d.name={Param(GetClosingDate(ref_no_, 3))}),0))");
                         }
                         else
                             query_full_List.Add(sql);
@@ -376,7 +387,8 @@ namespace Market_Customers.app_code.sync
             if (action_ == "delete" && table_cond_.Trim().Length > 0)
             {
 
-                query_full_List.Add("delete from  " + table_name + " " + table_cond_);
+                // The row is named by the document's ref_no, as its condition names it.
+                query_full_List.Add("delete from  " + table_name + " where online_ref2=" + Param(ref_no_));
 
             }
             else
@@ -391,8 +403,10 @@ namespace Market_Customers.app_code.sync
                     {
                         jac = JArray.Parse(c_json);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        SetError(ex, 19);
+                        throw;
                     }
                 }
 
@@ -405,7 +419,7 @@ namespace Market_Customers.app_code.sync
                     {
                         JObject jo = (JObject)ja[i];
 
-                        var map = ToHashMap(jo, table_name, jo.Value<string>("online_ref2"), table_cond_);
+                        var map = ToHashMap(jo, table_name, jo.Value<string>("online_ref2"), table_cond_, ref_no_);
                         string closingDate = (_table_is_table_h) ? (jo.ContainsKey("date_") ? jo.Value<string>("date_") : "") : "";
 
                         query_full_List.Add(GetQuery(table_name, action_, map, jo.Value<string>("online_ref2"), table_cond_, ref_no_, closingDate));//يحذف التفاصيل في حالة الإدخال
@@ -421,7 +435,7 @@ namespace Market_Customers.app_code.sync
                             {
                                 string _cu_sql = "delete from " + tableChildName + " " + GetBillTransactionsCond(table_name, c_ref_no);
                                 if (IsChildTableH(tableChildName))
-                                    _cu_sql += " and date_='" + closingDate + "'";
+                                    _cu_sql += " and date_=" + Param(closingDate);
                                 query_full_List.Add(_cu_sql);
 
                             }
@@ -434,7 +448,7 @@ namespace Market_Customers.app_code.sync
                     {
                         JObject jo = (JObject)jac[j];
 
-                        var map = ToHashMap(jo, tableChildName, jo.Value<string>("online_ref2"), table_cond_);
+                        var map = ToHashMap(jo, tableChildName, jo.Value<string>("online_ref2"), table_cond_, ref_no_);
                         string closingDate = (IsTableH(table_name) || IsChildTableH(table_name)) ? (jo.ContainsKey("date_") ? jo.Value<string>("date_") : "") : "";
 
                         string query_type = ChildTable(tableChildName) && action_ == "update" ? "insert" : action_;//في حالة التعديل للمستندات المدارة يتم إدخال الفاتورة مباشرة
@@ -462,17 +476,17 @@ namespace Market_Customers.app_code.sync
             if (string.IsNullOrEmpty(online_ref2) || online_ref2 == "0") return " ";
 
             // 1) تجهيز الشرط حسب الحالة
-            string my_cond = " where online_ref2='" + online_ref2 + "' ";
+            string my_cond = " where online_ref2=" + Param(online_ref2) + " ";
             string parentTable = GetParentTable(table_name);
             if (ChildTable(table_name))
             {
                 my_cond = GetBillTransactionsCond(parentTable, online_ref2);
                 if (IsChildTableH(table_name))
-                    my_cond += " and date_='" + date_ + "' ";
+                    my_cond += " and date_=" + Param(date_) + " ";
             }
             else
             if (table_name == "transactions_h" || table_name == "transactions_h2")
-                my_cond = " where online_ref2='" + online_ref2 + "' and date_='" + date_ + "' ";
+                my_cond = " where online_ref2=" + Param(online_ref2) + " and date_=" + Param(date_) + " ";
 
             // 2) استخراج المفاتيح دفعة واحدة
             var keys = map.Keys.ToList();
@@ -560,17 +574,17 @@ namespace Market_Customers.app_code.sync
 
                 if (table_cond_ == "batch")
                     return "update " + table_name + " set " + assigns + " " + my_cond + "; ";
-                if (table_cond_ == "groups")
-                    return "update or ignore " + table_name + " set " + assigns + " " + table_cond_ + "; ";
+                if (table_name == "groups")
+                    return "update or ignore " + table_name + " set " + assigns + " " + my_cond + "; ";
 
-                return "update " + table_name + " set " + assigns + " " + table_cond_ + "; ";
+                return "update " + table_name + " set " + assigns + " " + my_cond + "; ";
             }
 
             return " ";
         }
 
 
-        public Dictionary<string, object> ToHashMap(JObject jo, string table_name, string online_ref2, string table_cond_)
+        public Dictionary<string, object> ToHashMap(JObject jo, string table_name, string online_ref2, string table_cond_, string ref_no_ = "")
         {
             var hm = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
@@ -602,131 +616,132 @@ namespace Market_Customers.app_code.sync
                                     var g_name = (fname == "cus_name_") ? (string)jo["g_name_"] : (string)jo["t_g_name_"];
                                     var mtable = (table_name == "transactions") ? "customers" : "customers_v";
 
-                                    long result = Db.Instance.ScalarInt64(f, $@"select ifnull((select a.id as _id from {mtable} a,groups b where a.g_id=b.id and a.name='{fvalue}' and b.name='{g_name}'),0) as _id", 0L);
+                                    long result = Db.Instance.ScalarInt64(f, $@"select ifnull((select a.id as _id from {mtable} a,groups b where a.g_id=b.id and a.name={Param(fvalue)} and b.name={Param(g_name)}),0) as _id", 0L, query_params);
 
                                     #region
                                     if (table_name == "transactions" && (table_cond_ != "batch") && fvalue.ToString() != "null" && g_name != "null" && result == 0)
                                     {
                                         InsertName("groups", g_name);
-                                        f.excute_query($"insert or ignore into customers (name,g_id) values('{fvalue}',(select b.id from groups b where b.name='{g_name}'))");
+                                        f.excute_query($"insert or ignore into customers (name,g_id) values({Param(fvalue)},(select b.id from groups b where b.name={Param(g_name)}))", query_params);
                                     }
                                     #endregion
                                     if (result == 0)
-                                        fvalue = $"(select id from {mtable} where name='{ fvalue}')";
+                                        fvalue = $"(select id from {mtable} where name={Param(fvalue)})";
                                     else
                                         fvalue = result;
 
                                 }
                             else
-                                fvalue = $"(select id from customers_v where name='{ fvalue}')";
+                                fvalue = $"(select id from customers_v where name={Param(fvalue)})";
                         }
                         else
                         {
                             InsertName("customers", fvalue?.ToString() ?? "");
-                            fvalue = $"(select id from customers where name='{ fvalue}')";
+                            fvalue = $"(select id from customers where name={Param(fvalue)})";
                         }
                     }
                     else if (fname == "curr_name_" || fname == "p_curr_name_" || fname == "c_curr_name_")
                     {
                         InsertName("currency", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from currency where name='{ fvalue}')";
+                        fvalue = $"(select id from currency where name={Param(fvalue)})";
 
                     }
                     else if (fname == "cus_type_name_")
                     {
                         InsertName("cus_type", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from cus_type where name='{ fvalue}')";
+                        fvalue = $"(select id from cus_type where name={Param(fvalue)})";
                     }
                     else if (fname == "g_name_" || fname == "t_g_name_")
                     {
                         InsertName("groups", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from groups where name='{fvalue}')";
+                        fvalue = $"(select id from groups where name={Param(fvalue)})";
                     }
                     else if (fname == "br_name_" || fname == "to_br_name_" || fname == "o_br_name_")
                     {
                         InsertName("branches", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from branches where name='{ fvalue}')";
+                        fvalue = $"(select id from branches where name={Param(fvalue)})";
                     }
                     else if (fname == "user_name_" || fname == "last_user_name_")
                     {
                         InsertName("users", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from users where name='{ fvalue}')";
+                        fvalue = $"(select id from users where name={Param(fvalue)})";
                     }
                     else if (fname == "unit_name_" || fname == "base_unit_name_")
                     {
                         InsertName("units", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from units where name='{ fvalue}')";
+                        fvalue = $"(select id from units where name={Param(fvalue)})";
                     }
                     else if  (fname == "item_name_" || fname == "item_h_name_")
                     {
                         InsertName("items", fvalue?.ToString() ?? "");
-                        fvalue = $"ifnull((select id from items where name='{ fvalue}'),null)";
+                        fvalue = $"ifnull((select id from items where name={Param(fvalue)}),null)";
                     }
                         else
                     if (fname == "item_type_name_")
                     {
                         InsertName("item_type", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from item_type where name='{ fvalue}')";
+                        fvalue = $"(select id from item_type where name={Param(fvalue)})";
                     }
                     else
                     if (fname == "acc_p_name_" || fname == "parent_name_")
                     {
-                        fvalue = $"(ifnull((select id from account_tree where name='{fvalue}'),0))";
+                        fvalue = $"(ifnull((select id from account_tree where name={Param(fvalue)}),0))";
                     }
                     else
                     if (fname == "p_id_ref2_")
                     {
-                        fvalue = $"(ifnull((select id from account_tree_type where name='{fvalue}'),0))";
+                        fvalue = $"(ifnull((select id from account_tree_type where name={Param(fvalue)}),0))";
                     }
                     else
                         if (fname == "p_id_ref_")
                     {
-                        fvalue = "(" + $"ifnull((select id from account_tree where name='{fvalue}'),0)||" +
-                                    "(SELECT count(*)+1 as _id from account_tree where parent_id=(" + $"ifnull((select id from account_tree where name='{fvalue}'),0)))" + ")";
+                        string name = Param(fvalue);
+                        fvalue = "(" + $"ifnull((select id from account_tree where name={name}),0)||" +
+                                    "(SELECT count(*)+1 as _id from account_tree where parent_id=(" + $"ifnull((select id from account_tree where name={name}),0)))" + ")";
                     }
                     else
                             if (fname == "tax_name_")
                     {
                         InsertName("tax", fvalue?.ToString() ?? "");
-                        fvalue = $"(select id from tax where name='{ fvalue}')";
+                        fvalue = $"(select id from tax where name={Param(fvalue)})";
                     }
                     else
                 
                     if (fname == "bill_id" && table_name == "bill_transactions")
                     {
-                        fvalue = "(select id from bills where online_ref2='" + online_ref2 + "')";
+                        fvalue = "(select id from bills where online_ref2=" + Param(online_ref2) + ")";
                     }
                     else
                     if (fname == "id2_ref_" && ParentTable(table_name))
                     {
-                        fvalue = $"(select id from {table_name} where online_ref2='{fvalue}')";
+                        fvalue = $"(select id from {table_name} where online_ref2={Param(fvalue)})";
                     }
                     else
                         if (fname == "bill_id" && table_name == "bill_transactions2")
                     {
-                        fvalue = "(select id from bills2 where online_ref2='" + online_ref2 + "')";
+                        fvalue = "(select id from bills2 where online_ref2=" + Param(online_ref2) + ")";
                     }
                     else
                     if (fname == "bill_id" && table_name == "bill_transactions_h")
                     {
-                        fvalue = "(select id from bills_h where online_ref2='" + online_ref2 + "')";
+                        fvalue = "(select id from bills_h where online_ref2=" + Param(online_ref2) + ")";
                     }
                     else
                         if (fname == "bill_id" && table_name == "bill_transactions2_h")
                     {
-                        fvalue = "(select id from bills2_h where online_ref2='" + online_ref2 + "')";
+                        fvalue = "(select id from bills2_h where online_ref2=" + Param(online_ref2) + ")";
                     }
                     else
-                        if (fname == "amount" && table_name == "bills" && online_ref2 == "patch#first_year")
+                        if (fname == "amount" && table_name == "bills" && ref_no_ == "patch#first_year")
                     {
-                        fvalue = $"abs({fvalue})";
+                        fvalue = $"abs({Param(fvalue)})";
                     }
                     else //في حالة تعديل الاصناف تجنب التكرار في حال تكرار اسم الصنف لأن المعرف هنا مركب من التاريخ والاسم
                     if (fname == "id" && table_name == "items_h")
                     {
                         var name = jo.Value<string>("name");
                         var date = jo.Value<string>("date_");
-                        fvalue = "(select id from items where name='" + name + "' and date_='" + date + "')";
+                        fvalue = "(select id from items where name=" + Param(name) + " and date_=" + Param(date) + ")";
                     }
                     else
                         if (fname == "id_id" && table_name == "customers_d")
@@ -744,7 +759,7 @@ namespace Market_Customers.app_code.sync
                         #region
                         if (fname == "tr_name_" && table_name == "rep_trans")
                     {
-                        fvalue = $"(select id from transactions where online_ref2='{fvalue}')";
+                        fvalue = $"(select id from transactions where online_ref2={Param(fvalue)})";
                     }
                     else
                         if (fname == "status" && table_name == "rep_trans")
@@ -758,14 +773,14 @@ namespace Market_Customers.app_code.sync
                     }
                     else
                     {
-                        fvalue = $"'{fvalue}'";
+                        fvalue = Param(fvalue);
                     }
                     #endregion
                 }
                 catch(Exception ex)
                 {
                     SetError(ex, 17);
-                    return null;
+                    throw;
                 }
 
                 var hkey = fname.Replace("_name_", "_id").ToLowerInvariant();
@@ -791,14 +806,14 @@ namespace Market_Customers.app_code.sync
             if (string.IsNullOrWhiteSpace(value) || value == "null") return;
             if (table == "users")
             {
-                if (f.excute_query("select count(*) as _id from users where name='"
-                    + value + "' and user_name='" + value + "' ") == "0")//null,email,يخزن فقط الاسم عند الاستيراد من مزامنة السحابة وإذا كان الاسم والاسم على شبكة الانترنت متطابقان
-                    f.excute_query("insert or ignore into users (name,user_name) values('" + value + "','" + value + "')");
+                if (f.excute_query("select count(*) as _id from users where name="
+                    + Param(value) + " and user_name=" + Param(value) + " ", query_params) == "0")//null,email,يخزن فقط الاسم عند الاستيراد من مزامنة السحابة وإذا كان الاسم والاسم على شبكة الانترنت متطابقان
+                    f.excute_query("insert or ignore into users (name,user_name) values(" + Param(value) + "," + Param(value) + ")", query_params);
             }//[name] email–nullable unique user_name–unique            
-            else if (Db.Instance.ScalarInt64(f, "select count(*) as _id from " + table + " where name='"
-                       + value + "'", 0L) == 0L)
+            else if (Db.Instance.ScalarInt64(f, "select count(*) as _id from " + table + " where name="
+                       + Param(value), 0L, query_params) == 0L)
             {
-                f.excute_query("insert or ignore into " + table + " (name) values('" + value + "')");
+                f.excute_query("insert or ignore into " + table + " (name) values(" + Param(value) + ")", query_params);
             }
         }
 

@@ -167,7 +167,7 @@ namespace Market_Customers.app_code.sync.YourApp.Online
                     {
                         int maxActionId = firestore_db.GetMaxActionId(f);
                         List<string> sqls = fire_db.Prepare_Query_List(tables[i], actions[i], conds[i], jsons[i], "", refs[i]);
-                        string result = sqlite.execute_transactions_batch_Sync(sqls.ToArray(), maxActionId);
+                        string result = sqlite.execute_transactions_batch_Sync(sqls.ToArray(), maxActionId, fire_db.query_params);
                         if (result != "1" && result != "0")
                         {
                             ShowError(result);

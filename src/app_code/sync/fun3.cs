@@ -26,7 +26,7 @@ namespace Market_Customers.app_code.sync
         public static string GetDevId(fun f)
         {
             if (SecretStore.LoadPrefs("online_dev_id", "", encrypted: true).Equals("")
-                || f.excute_query("select value_ from sys_conf where id=100").Equals(""))
+                || (f.excute_query("select value_ from sys_conf where id=100") ?? "").Equals(""))
             {
                 string onlineDevId = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 SecretStore.SavePrefs("online_dev_id", onlineDevId, encrypted: true);
