@@ -296,11 +296,19 @@ namespace Market_Customers.Tests
                 Assert.Equal(30 + 5, Unbound("cr"));
                 Assert.Equal(10, Unbound("db"));
 
+                // With no customer selected the view button does nothing.
+                opened.ViewCustomer_details();
                 opened.groupcustomersDetails.SelectedEntity = row;
                 opened.ViewCustomer_details();
                 Assert.Equal(member, Ledger.Last<customerViewModel>().Entity.ID);
                 groups.Refresh();
                 Assert.Contains(groups.Entities, g => g.name == "test group");
+
+                // Closing the window with the name changed asks to save it; Yes saves.
+                opened.Entity.name = "test group renamed";
+                Dialogs.Answer("Yes", () => Ledger.Documents.Documents.OfType<Document>().Single(d => d.Content == opened).Close(false));
+                using (var context = new marketEntities3())
+                    Assert.Equal("test group renamed", context.groups.Find(group.Entity.ID).name);
             }
         }
 
@@ -319,11 +327,17 @@ namespace Market_Customers.Tests
 
                 var opened = Ledger.Open<currencyViewModel>("currencyView", currency.Entity.ID);
                 Assert.Equal(new[] { tx }, opened.currencytransactionssDetails.Entities.Select(t => t.ID));
+                opened.ViewTransaction_details();
                 opened.currencytransactionssDetails.SelectedEntity = opened.currencytransactionssDetails.Entities[0];
                 opened.ViewTransaction_details();
                 Assert.Equal(tx, Ledger.Last<transactionViewModel>().Entity.ID);
                 currencies.Refresh();
                 Assert.Contains(currencies.Entities, c => c.name == "test currency");
+
+                // Closing with the name changed asks to save it; Cancel keeps the document open.
+                opened.Entity.name = "test currency renamed";
+                Assert.Single(Dialogs.Answer("Cancel", () => Ledger.Documents.Documents.OfType<Document>().Single(d => d.Content == opened).Close(false)));
+                Assert.Contains(Ledger.Documents.Documents, d => d.Content == opened);
             }
         }
     }

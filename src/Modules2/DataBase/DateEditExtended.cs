@@ -12,6 +12,7 @@ namespace Market_Customers.Modules2.DataBase
 
         protected override void OnPropertiesChanged()
         {
+            base.OnPropertiesChanged();
             if (this.Properties.AllowNullInput == DevExpress.Utils.DefaultBoolean.False && !this.Properties.ReadOnly)
             {
                 if ((this.EditValue == null) || (this.EditValue == System.DBNull.Value))

@@ -53,11 +53,12 @@ namespace Market_Customers.Modules2.ViewModels {
 
         /// <summary>
         /// Clears the shared edit and transfer flags first because the transaction view reads them
-        /// when it opens; it assumes a transaction row is selected.
+        /// when it opens; with no transaction row selected it does nothing.
         /// </summary>
         public void ViewTransaction_details() {
             Market_Customers.Modules2.Views.customerCollectionView.customerCollectionView.edit_type = false;
             transactionCollectionView.move_tran_flag = false;
+            if (currencytransactionssDetails.SelectedEntity == null) return;
             this.GetService<IDocumentManagerService>().ShowExistingEntityDocument<transaction, long>(currencytransactionssDetails.SelectedEntity, currencytransactionssDetails.SelectedEntity.ID);
         }
         /// <summary>
@@ -67,11 +68,12 @@ namespace Market_Customers.Modules2.ViewModels {
             Messenger.Default.Send("This message is sent from Sender 6", "sender6");
         }
         /// <summary>
-        /// Closing always succeeds; only the refresh broadcast runs first.
+        /// Asks to save unsaved changes first (the base's prompt), then sends the refresh broadcast.
         /// </summary>
         protected override bool TryClose() {
+            bool close = base.TryClose();
             refresh_grid_controls();
-            return true;
+            return close;
         }
         #region Details Properties
         /// <summary>

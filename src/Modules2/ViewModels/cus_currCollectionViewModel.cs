@@ -180,10 +180,10 @@ namespace Market_Customers.Modules2.ViewModels {
                 string messageBoxText = "تأكيد الحذف " ;
                 if (XtraMessageBox.Show("هل تريد حذف الحساب(" + C.name + ")مع جميع تفاصيله؟ ", messageBoxText, MessageBoxButtons.YesNo, MessageBoxIcon.Question)== System.Windows.Forms.DialogResult.Yes)
                 {
-                    // The customer's own transactions are removed with direct SQL before the
-                    // customer is removed, so no rows still refer to the deleted customer when it
-                    // is saved.
-                    Db.Instance.Exec("delete from transactions where cus_id=" + SelectedEntity.ID.ToString());
+                    // The customer's own transactions are removed in the same save as the customer,
+                    // so no rows still refer to the deleted customer and a failed save keeps both.
+                    foreach (transaction own in db.transactions.Where(x => x.cus_id == C.ID).ToList())
+                        db.transactions.Remove(own);
                     db.customers.Remove(C);
                     db.SaveChanges();
 

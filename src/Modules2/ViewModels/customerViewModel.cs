@@ -234,13 +234,13 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
             ds.ShowNewEntityDocument<transaction>(this.Entity, MyEntityInitializer);
         }
         /// <summary>
-        /// Sets the owner, and takes the currency chosen in the customer list when it is nonzero; 0
-        /// means none is picked.
+        /// Sets the owner, and takes the currency chosen in the balances list for this document
+        /// (ShowForCustomer); none means none is picked.
         /// </summary>
         void MyEntityInitializer<EntityType>(EntityType ent) {
           transaction tx=(ent as transaction);
           tx.cus_id = this.Entity.ID;
-          if (customerCollectionView.curr_id != 0) tx.curr_id = customerCollectionView.curr_id;
+          if (_txCurrencyId != null) tx.curr_id = _txCurrencyId.Value;
         }
         /// <summary>
         /// Transactions with a target customer (t_cus_id set) open in transfer mode, so the flag
@@ -297,9 +297,10 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes) {
-                    // Transactions go through a direct statement before the customer is removed
-                    // and saved; these run as separate operations.
-                    Db.Instance.Exec("delete from transactions where cus_id="+this.Entity.ID.ToString());
+                    // The customer's own transactions are removed in the same save as the
+                    // customer, so a failed save keeps both.
+                    foreach (var own in work.transactions.Where(x => x.cus_id == this.Entity.ID).ToList())
+                        work.transactions.Remove(own);
                     // Make changes to the context
                     work.customers.Remove(tr);
                     work.SaveChanges();
@@ -308,9 +309,9 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
                     Messenger.Default.Send("This message is sent from Sender 4", "sender4");
                 }
 
-                }catch(DevExpress.MVVM.Demos.Common.DataModel.DbException)
+                }catch(DevExpress.MVVM.Demos.Common.DataModel.DbException ex)
             {
-
+                XtraMessageBox.Show(ex.ErrorMessage, ex.ErrorCaption);
             }
         }
     }

@@ -91,12 +91,14 @@ namespace Market_Customers.Modules2.ViewModels {
         public void ViewCustomer_details()
         {
             customerCollectionView.edit_type = false;
+            if (groupcustomersDetails.SelectedEntity == null) return;
 
             this.GetService<IDocumentManagerService>().ShowExistingEntityDocument<customer, long>(groupcustomersDetails.SelectedEntity, groupcustomersDetails.SelectedEntity.ID);
         }
         public void ViewCustomer_curr_details()
         {
             customerCollectionView.edit_type = false;
+            if (groupcustomersDetails.SelectedEntity == null) return;
          
             this.GetService<IDocumentManagerService>().ShowExistingEntityDocument<cus_curr, long>(groupcustomersDetails.SelectedEntity, groupcustomersDetails.SelectedEntity.ID);
         }
@@ -109,15 +111,16 @@ namespace Market_Customers.Modules2.ViewModels {
         }
 
         /// <summary>
-        /// Always allows closing; the refresh message is sent first so the list updates even when
-        /// nothing was saved.
+        /// Asks to save unsaved changes first (the base's prompt); the refresh message is sent
+        /// after it so the list updates with what was saved, or even when nothing was saved.
         /// </summary>
         protected override bool TryClose()
         {
+            bool close = base.TryClose();
             refresh_grid_controls();
 
 
-            return true;
+            return close;
         }
 
         public CollectionViewModel<customer, long, ImarketEntities3UnitOfWork> groupcustomersDetails {

@@ -8,6 +8,9 @@ namespace DevExpress.MVVM.Demos.Common.DataModel
     {
         /// <summary>Saves the changes; a failure comes as a DbException.</summary>
         void SaveChanges();
+
+        /// <summary>Whether an entity of this unit of work was changed since it was loaded or saved.</summary>
+        bool HasChanges();
     }
 
     public interface IUnitOfWorkFactory<TUnitOfWork> where TUnitOfWork : IUnitOfWork

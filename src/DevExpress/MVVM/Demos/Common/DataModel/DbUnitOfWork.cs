@@ -40,6 +40,8 @@ namespace DevExpress.MVVM.Demos.Common.DataModel.EntityFramework
             }
         }
 
+        public bool HasChanges() => Context.ChangeTracker.HasChanges();
+
         protected IRepository<TEntity, TPrimaryKey> GetRepository<TEntity, TPrimaryKey>(Func<TContext, DbSet<TEntity>> dbSetAccessor, Expression<Func<TEntity, TPrimaryKey>> getPrimaryKeyExpression) where TEntity : class
         {
             if (!repositories.TryGetValue(typeof(TEntity), out object repository))

@@ -144,7 +144,14 @@ namespace DevExpress.MVVM.Demos.Common.ViewModel
                 DocumentOwner?.Close(this);
         }
 
-        protected virtual bool TryClose() => true;
+        /// <summary>With unsaved changes, asks whether to save them: Yes saves, No drops them, Cancel keeps the document open.</summary>
+        protected virtual bool TryClose()
+        {
+            if (!UnitOfWork.HasChanges())
+                return true;
+            DialogResult result = XtraMessageBox.Show("هل تريد حفظ التغييرات؟", "تأكيد الحفظ", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            return result == DialogResult.Yes ? SaveCore() : result == DialogResult.No;
+        }
 
         /// <summary>The closed document's view model stops receiving messages.</summary>
         protected virtual void OnDestroy()
