@@ -540,16 +540,20 @@ namespace Market_Customers
             {
 
                 // Measure the size of the text to be displayed.
-                GraphicsCache cache = new GraphicsCache(Graphics.FromImage(new Bitmap(1, 1)));
-                AppearanceObject ao = new AppearanceObject();
-                ao.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
-                ao.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Top;
-                ao.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+                using (Bitmap bitmap = new Bitmap(1, 1))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                using (GraphicsCache cache = new GraphicsCache(graphics))
+                {
+                    AppearanceObject ao = new AppearanceObject();
+                    ao.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
+                    ao.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Top;
+                    ao.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
 
-                SizeF strSize = cache.CalcTextSize(dt2.Rows[e.RowHandle]["الوصف"] as string, ao.Font,
-                    ao.GetStringFormat(), 100);
+                    SizeF strSize = cache.CalcTextSize(gridView.GetRowCellValue(e.RowHandle, "الوصف") as string, ao.Font,
+                        ao.GetStringFormat(), 100);
 
-                sizeText = new Size((int)Math.Ceiling(strSize.Width), (int)Math.Ceiling(strSize.Height));
+                    sizeText = new Size((int)Math.Ceiling(strSize.Width), (int)Math.Ceiling(strSize.Height));
+                }
 
                 // Size the current row's height.
                 e.RowHeight = sizeText.Height + 10;
@@ -593,16 +597,20 @@ namespace Market_Customers
             {
 
                 // Measure the size of the text to be displayed.
-                GraphicsCache cache = new GraphicsCache(Graphics.FromImage(new Bitmap(1, 1)));
-                AppearanceObject ao = new AppearanceObject();
-                ao.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
-                ao.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Top;
-                ao.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+                using (Bitmap bitmap = new Bitmap(1, 1))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                using (GraphicsCache cache = new GraphicsCache(graphics))
+                {
+                    AppearanceObject ao = new AppearanceObject();
+                    ao.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
+                    ao.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Top;
+                    ao.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
 
-                SizeF strSize = cache.CalcTextSize(dt2.Rows[e.RowHandle]["الوصف"] as string, ao.Font,
-                    ao.GetStringFormat(), 100);
+                    SizeF strSize = cache.CalcTextSize(gridView1.GetRowCellValue(e.RowHandle, "الوصف") as string, ao.Font,
+                        ao.GetStringFormat(), 100);
 
-                sizeText = new Size((int)Math.Ceiling(strSize.Width), (int)Math.Ceiling(strSize.Height));
+                    sizeText = new Size((int)Math.Ceiling(strSize.Width), (int)Math.Ceiling(strSize.Height));
+                }
 
                 // Size the current row's height.
                 e.RowHeight = sizeText.Height + 10;
@@ -632,8 +640,8 @@ namespace Market_Customers
                 r.Width = sizeText.Width;
                 r.Height = sizeText.Height;
 
-                    e.Cache.DrawString(dt2.Rows[e.RowHandle]["الوصف"] as string, e.Appearance.Font,
-                  new SolidBrush(Color.Black),
+                    e.Cache.DrawString(gridView1.GetRowCellValue(e.RowHandle, "الوصف") as string, e.Appearance.Font,
+                  Brushes.Black,
                   new Rectangle(e.Bounds.X, e.Bounds.Y, 100, e.Bounds.Height), e.Appearance.GetStringFormat());
 
 
@@ -813,10 +821,12 @@ namespace Market_Customers
         const int GridMinHeight = 200;
 
         /// <summary>
-        /// Summary of all customers, with footer sums on the 4th and 5th columns in query order.
+        /// Summary of all customers, with footer sums on the 5th and 6th columns in query order
+        /// (عليه and له).
         /// </summary>
         private void button3_Click(object sender, EventArgs e)
         {
+            hide_thermal(false);
             gridControl1.BeginUpdate();
             gridView1.Columns.Clear();
 
@@ -834,7 +844,7 @@ namespace Market_Customers
             foreach (GridColumn col in gridView1.Columns)
             {
                 i++;
-                if (i >= 4 && i <= 5)
+                if (i >= 5 && i <= 6)
                 {
                     col.Summary.Add(SummaryItemType.Sum, col.FieldName, " المجموع" + " ={0:" + fun.format_num + "}");
                     t = t + "[" + col.FieldName + "]" + " + ";
@@ -983,8 +993,8 @@ namespace Market_Customers
                 gridView1.OptionsView.ShowFooter = false;
 
                 gridView1.OptionsView.ShowFilterPanelMode = DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode.ShowAlways;
-                // Each += adds another subscription; the handler sets the same total each time it
-                // runs.
+                // Subscribed once, whatever the number of runs.
+                gridView1.CustomSummaryCalculate -= gridView1_CustomSummaryCalculate;
                 gridView1.CustomSummaryCalculate += gridView1_CustomSummaryCalculate;
 
                 // Summaries are created manually because the default grid row summary type
@@ -1068,7 +1078,7 @@ namespace Market_Customers
 
         /// <summary>
         /// The wrap width is the first line of C:\dbm\config2.txt. If the file is empty it defaults
-        /// to 50; if it cannot be read, the file is written with 50. A first line that is not an
+        /// to 50; if it cannot be read, the file is written with 50 (its folder made first). A first line that is not an
         /// integer throws from int.Parse.
         /// </summary>
         int max_length()
@@ -1089,6 +1099,7 @@ namespace Market_Customers
                 lines_ = new string[1];
                 lines_[0] = "50";
 
+                Directory.CreateDirectory(@"C:\dbm");
                 System.IO.File.WriteAllText((string)@"C:\dbm\config2.txt", "50");
             }
             return int.Parse(lines_[0]);
@@ -1158,9 +1169,7 @@ namespace Market_Customers
 
                 saveFileDialog1.Filter = "Excel files (*.xls)|*.xls|All files (*.*)|*.*";
 
-                saveFileDialog1.ShowDialog();
-
-                if (saveFileDialog1.FileName != "")
+                if (saveFileDialog1.ShowDialog() == DialogResult.OK && saveFileDialog1.FileName != "")
                 {
                     gridView1.OptionsPrint.AutoWidth = true;
                     gridView1.OptionsPrint.PrintDetails = true; ;
@@ -1172,6 +1181,7 @@ namespace Market_Customers
                     gridView1.ExportToXls(saveFileDialog1.FileName);
 
                     GridViewInfo viewInfo = (GridViewInfo)gridView1.GetViewInfo();
+                    Size size = Size, gridSize = gridControl1.Size;
 
                     ScrollInfo scrollInfo = (ScrollInfo)typeof(GridView)
                                             .GetField("scrollInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
@@ -1202,11 +1212,11 @@ namespace Market_Customers
                     gridControl1.DrawToBitmap(bmp, new Rectangle(0, 0, gridControl1.Width, gridControl1.Height));
 
                     string file_name = Path.GetDirectoryName(saveFileDialog1.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + ".jpg";
-                    bmp.Save(file_name);
+                    bmp.Save(file_name, ImageFormat.Jpeg);
 
-                    // Puts back the control and grid heights after the full-height capture.
-                    this.Size = new Size(Width, 552);
-                    gridControl1.Size = new Size(((Control)gridControl1).Width, 244);
+                    // Puts back the control and grid sizes after the full-height capture.
+                    this.Size = size;
+                    gridControl1.Size = gridSize;
 
 
                     string file_name_pdf = Path.GetDirectoryName(saveFileDialog1.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + ".pdf";
@@ -1248,7 +1258,7 @@ namespace Market_Customers
         /// </summary>
         public void SaveBitmap(Panel CtrlToSave, string fileName)
         {
-            Point currentScrollPos = new Point(this.HorizontalScroll.Value, this.VerticalScroll.Value);
+            Point currentScrollPos = new Point(CtrlToSave.HorizontalScroll.Value, CtrlToSave.VerticalScroll.Value);
             CtrlToSave.PerformLayout();
 
             ComposedImage composedImage = new ComposedImage(new Size(CtrlToSave.DisplayRectangle.Width, CtrlToSave.DisplayRectangle.Height));

@@ -111,11 +111,27 @@ namespace Market_Customers.Tests
                 Assert.Equal(7.0, Convert.ToDouble(view.GetRowCellValue(Enumerable.Range(0, view.RowCount).Single(i => (string)view.GetRowCellValue(i, "العملة") == "دولار"), "الرصيد")));
                 Assert.Equal(BarItemVisibility.Always, Field<BarButtonItem>(reports, "barButtonItem_thermal").Visibility);
 
-                // The header lines written in header.txt head the A4 print.
+                // The header lines written in header.txt and the logo head the A4 print.
                 File.WriteAllLines(Path.Combine(TestDb.Folder, "C:\\dbm\\header.txt"), new[] { "Shop", "Street", "Phone", "Ledger" });
+                Directory.CreateDirectory(Path.Combine(TestDb.Folder, "C:\\dbm"));
+                using (var logo = new System.Drawing.Bitmap(3, 2))
+                    logo.Save(Path.Combine(TestDb.Folder, "C:\\dbm", "logo"), System.Drawing.Imaging.ImageFormat.Png);
                 Assert.Single(Dialogs.Answer(null, () => Field<BarButtonItem>(reports, "barButtonItem3").PerformClick()));
                 Assert.Equal(new[] { "Shop", "Street", "Phone", "Ledger" }, fun.header_s);
+                Assert.Equal(3, fun.myLogo.Width);
                 Assert.Single(Dialogs.Answer(null, () => Field<BarButtonItem>(reports, "barButtonItem_thermal").PerformClick()));
+
+                // The all-customers summary hides the thermal print and totals عليه and له.
+                void Run(string handler) => typeof(Reports).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(reports, new object[] { null, null });
+                Run("button3_Click");
+                Assert.Equal(BarItemVisibility.Never, Field<BarButtonItem>(reports, "barButtonItem_thermal").Visibility);
+                Assert.Equal(new[] { "عليه", "له" }, view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Where(c => c.Summary.Count > 0).Select(c => c.FieldName));
+                // An export cancelled in its dialog leaves the last export's file as it was.
+                string exported = Path.Combine(TestDb.Folder, "export.xls");
+                File.WriteAllText(exported, "last export");
+                Field<SaveFileDialog>(reports, "saveFileDialog1").FileName = exported;
+                Dialogs.Answer("Cancel", () => Run("button4_Click"));
+                Assert.Equal("last export", File.ReadAllText(exported));
 
                 // Clearing the pick starts no report.
                 int rows = view.RowCount;

@@ -62,7 +62,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
-    public class GraphicsCache
+    public class GraphicsCache : System.IDisposable
     {
         public GraphicsCache(Graphics graphics)
         {
@@ -76,6 +76,11 @@ namespace DevExpress.Utils.Drawing
 
         public void DrawString(string text, Font font, Brush brush, Rectangle bounds, StringFormat format)
             => Graphics.DrawString(text, font, brush, bounds, format);
+
+        /// <summary>The cache keeps nothing of its own; its Graphics belongs to the caller.</summary>
+        public void Dispose()
+        {
+        }
     }
 }
 
