@@ -237,9 +237,12 @@ namespace Market_Customers
                     request = mService.Files.Create(FileMetaData, stream, "application/x-sqlite3");
                     request.Fields = "id";
 
-                    // Upload() reports failure through its returned progress rather than throwing,
-                    // so a failed upload still reaches the success message and date update below.
-                    request.Upload();
+                    // Upload() reports failure through its returned progress rather than throwing;
+                    // a failed upload is thrown here, so neither the success message nor the date
+                    // update below is reached.
+                    IUploadProgress progress = request.Upload();
+                    if (progress.Status != UploadStatus.Completed)
+                        throw progress.Exception ?? new IOException(progress.Status.ToString());
 
                 }
 
@@ -332,10 +335,11 @@ namespace Market_Customers
                                         catch (Exception ex)
                                         {
 
-                                            // A failed safety copy only shows a message; the
-                                            // restore continues and still overwrites market.db.
+                                            // A failed safety copy shows a message and stops the
+                                            // restore, so market.db is not overwritten without one.
                                             XtraMessageBox.Show(ex.Message, "رســـالة خطـــأ ",
                                                                  MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                            break;
 
                                         }
 
@@ -466,15 +470,22 @@ namespace Market_Customers
             var folder_id = create_folder(Properties.Settings.Default.file_type == 0 ? folderName : folder_name_pc); // return folder id
             var listRequest = mService.Files.List();
 
-            // Only the first page of up to 100 entries is read; nextPageToken is requested but
-            // never followed.
-            listRequest.Q = "'" + folder_id + "' in parents";
+            // Pages of up to 100 entries are read one after another, following nextPageToken;
+            // what is in the trash is left out.
+            listRequest.Q = "'" + folder_id + "' in parents and trashed=false";
 
             listRequest.PageSize = 100;
             listRequest.Fields = "nextPageToken, files(id, name,mimeType,modifiedTime,size)";
 
             //https://developers.google.com/drive/api/v3/reference/files#methods
-            var files = listRequest.Execute().Files;
+            var files = new List<Google.Apis.Drive.v3.Data.File>();
+            do
+            {
+                var page = listRequest.Execute();
+                files.AddRange(page.Files);
+                listRequest.PageToken = page.NextPageToken;
+            }
+            while (listRequest.PageToken != null);
             List<Google_drive_details> listr = new List<Google_drive_details>();
             if (files != null && files.Count > 0)
             {
@@ -536,8 +547,9 @@ namespace Market_Customers
             string ret = null;
             var listRequest = mService.Files.List();
             // "contains" matches any folder whose name includes this text, and the text is
-            // inserted unescaped, so a quote in it breaks the query.
-            listRequest.Q = "mimeType='application/vnd.google-apps.folder' and name contains '" + folder_name_ + "'";
+            // inserted unescaped, so a quote in it breaks the query. A folder in the trash is not
+            // matched.
+            listRequest.Q = "mimeType='application/vnd.google-apps.folder' and name contains '" + folder_name_ + "' and trashed=false";
             listRequest.Spaces = "drive";
             listRequest.Fields = "nextPageToken, files(id, name)";
             listRequest.PageToken = pageToken;

@@ -159,15 +159,25 @@ namespace Market_Customers
             if (dr == DialogResult.Yes)
             {
                 this.progressPanel1.Visible = true;
-                string sourceFilePath = "C:\\dbm\\market.db";
-                // The upload uses a separate copy, not market.db itself.
-                string targetFilePath = "C:\\dbm\\market_bk2.db";
+                try
+                {
+                    string sourceFilePath = "C:\\dbm\\market.db";
+                    // The upload uses a separate copy, not market.db itself.
+                    string targetFilePath = "C:\\dbm\\market_bk2.db";
 
-                System.IO.File.Copy(sourceFilePath, targetFilePath, true);
+                    System.IO.File.Copy(sourceFilePath, targetFilePath, true);
 
-                Google_drive gd = new Google_drive();
-                MessageBox.Show(gd.upload_dbAsync(targetFilePath));
-                this.progressPanel1.Visible = false;
+                    Google_drive gd = new Google_drive();
+                    MessageBox.Show(gd.upload_dbAsync(targetFilePath));
+                }
+                catch (Exception ex)
+                {
+                    XtraMessageBox.Show(ex.Message, "رســـالة خطـــأ ", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                finally
+                {
+                    this.progressPanel1.Visible = false;
+                }
 
                 // file_type is set before the list dialog is created.
                 Properties.Settings.Default.file_type = 1;

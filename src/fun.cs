@@ -61,7 +61,7 @@ namespace Market_Customers
             {
                 x = x + "'" + ids[i] + "',";
             }
-            return x.Substring(0, x.Length - 1);
+            return x.TrimEnd(',');
         }
 
         public string CastStrin(string txt)
@@ -214,26 +214,28 @@ namespace Market_Customers
         }
         public int excute_query_update_del(string sql)
         {
-            SQLiteConnection lite = new SQLiteConnection(conn_string);
-            SQLiteCommand _sqlcomm = new SQLiteCommand();
-            _sqlcomm.Connection = lite;
-            int x = 0;
-            try
+            using (SQLiteConnection lite = new SQLiteConnection(conn_string))
+            using (SQLiteCommand _sqlcomm = new SQLiteCommand())
             {
-                _sqlcomm.CommandText = sql;
-                lite.Open();
-                x = _sqlcomm.ExecuteNonQuery();
-                lite.Close();
-                return x;
-            }
-            catch (Exception ex)
-            {
-                if (lite.State == ConnectionState.Open)
+                _sqlcomm.Connection = lite;
+                int x = 0;
+                try
                 {
+                    _sqlcomm.CommandText = sql;
+                    lite.Open();
+                    x = _sqlcomm.ExecuteNonQuery();
                     lite.Close();
+                    return x;
                 }
-                exception = ex.Message;
-                return x;
+                catch (Exception ex)
+                {
+                    if (lite.State == ConnectionState.Open)
+                    {
+                        lite.Close();
+                    }
+                    exception = ex.Message;
+                    return x;
+                }
             }
         }
 
@@ -394,6 +396,7 @@ namespace Market_Customers
                 header_s[1] = " ";
                 header_s[2] = " ";
                 header_s[3] = " ";
+                Directory.CreateDirectory(@"C:\dbm");
                 File.WriteAllText(@"C:\dbm\header.txt", " \n \n \n \n", Encoding.Unicode);
             }
         }
@@ -409,7 +412,7 @@ namespace Market_Customers
                 {
                     Image.GetThumbnailImageAbort myCallback2 = new Image.GetThumbnailImageAbort(fun.ThumbnailCallback);
                     Bitmap src = new Bitmap(fullPath);
-                    myLogo = src;
+                    myLogo = new Bitmap(src);
                     myThumbnail = src.GetThumbnailImage(size_, size_, myCallback2, IntPtr.Zero);
                     src.Dispose();
                 }

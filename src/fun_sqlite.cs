@@ -26,8 +26,7 @@ namespace Market_Customers
 
 
         /// <summary>
-        /// Turns {5, 7} into "'5','7'" for use in an IN list. An empty array throws, because
-        /// Substring gets a length of -1.
+        /// Turns {5, 7} into "'5','7'" for use in an IN list; an empty array gives "".
         /// </summary>
         public string castLongToStrin(long[] ids)
         {
@@ -38,7 +37,7 @@ namespace Market_Customers
                 all += "'" + ids[i].ToString() + "',";
             }
 
-            return all.Substring(0, all.Length - 1);
+            return all.TrimEnd(',');
         }
         /// <summary>
         /// Doubles each single quote and wraps the text in quotes for a SQL literal: O'Neil becomes
@@ -58,7 +57,7 @@ namespace Market_Customers
         }
         /// <summary>
         /// Returns the first column of the first row, or null when the query throws; the error is
-        /// not kept in exception.
+        /// kept in exception.
         /// </summary>
         public string excute_query(string sql)
         {
@@ -71,6 +70,7 @@ namespace Market_Customers
             }
             catch (Exception ex)
             {
+                exception = ex.Message;
                 return result;
             }
 
@@ -213,7 +213,7 @@ namespace Market_Customers
                 }
                 // Rows with no cus_id or date_ are removed; the trigger prevent_invalid_tr_d is
                 // dropped first, since its name suggests it would block that delete.
-                if (!this.excute_query("select count(*) from transactions where (cus_id is null or date_ is null)").Equals("0"))
+                if (!(this.excute_query("select count(*) from transactions where (cus_id is null or date_ is null)") ?? "0").Equals("0"))
                 {
                     this.excute_query("drop trigger if exists prevent_invalid_tr_d ;");
                     this.excute_query("delete from transactions where (cus_id is null or date_ is null) ;");
@@ -224,7 +224,7 @@ namespace Market_Customers
 
 
 
-                if (this.excute_query("select count(*) from sqlite_master where type='table' and tbl_name='transactions_bk';").Equals("0"))
+                if ((this.excute_query("select count(*) from sqlite_master where type='table' and tbl_name='transactions_bk';") ?? "0").Equals("0"))
                 {
                     using (SQLiteConnection conn = new SQLiteConnection(this.conn_string))
                     {
@@ -306,7 +306,7 @@ namespace Market_Customers
 
 
 
-                if (this.excute_query("select count(*) from sqlite_master where type = 'trigger' and name='tr_default_date2';").Equals("0"))
+                if ((this.excute_query("select count(*) from sqlite_master where type = 'trigger' and name='tr_default_date2';") ?? "0").Equals("0"))
                 {
 
                     // Fills a missing date_ with today's date in dd-mm-yyyy form, the layout the
@@ -329,14 +329,14 @@ namespace Market_Customers
 
                 }
 
-                if (this.excute_query("select count(*) from sqlite_master where type='index' and name='transactions_cus_id';").Equals("0"))
+                if ((this.excute_query("select count(*) from sqlite_master where type='index' and name='transactions_cus_id';") ?? "0").Equals("0"))
                 {
                     string sql = @"create index transactions_cus_id on transactions(cus_id);";
                     this.excute_query(sql);
 
                 }
 
-                if (this.excute_query("select count(*) from sqlite_master where type='index' and name='transactions_t_cus_id';").Equals("0"))
+                if ((this.excute_query("select count(*) from sqlite_master where type='index' and name='transactions_t_cus_id';") ?? "0").Equals("0"))
                 {
                     string sql = @"create index transactions_t_cus_id on transactions(t_cus_id);";
                     this.excute_query(sql);

@@ -1,7 +1,8 @@
 #!/usr/bin/env python3
 """Stand-in for the Google Drive v3 API on 127.0.0.1, for the calls the program's Google_drive makes:
-about, files.list (children of a folder, or folders whose name contains a text), files.create (a folder,
-or a file by resumable upload) and files.get with alt=media. Files are kept in a folder: one blob per
+about, files.list (children of a folder, or folders whose name contains a text, leaving out what is in
+the trash, in pages), files.create (a folder, or a file by resumable upload), files.update (such as
+moving a file to the trash) and files.get with alt=media. Files are kept in a folder: one blob per
 file and index.json with their metadata. The account is the one given on the command line."""
 import datetime
 import gzip
@@ -37,8 +38,8 @@ def now():
 
 
 def matches(entry, q):
-    """The query forms the program sends: "'ID' in parents" and
-    "mimeType='...' and name contains '...'"."""
+    """The query forms the program sends: "'ID' in parents", "mimeType='...' and name contains '...'"
+    and "trashed=false"."""
     for clause in re.split(r"\s+and\s+", q or ""):
         m = re.fullmatch(r"'([^']*)' in parents", clause.strip())
         if m and m.group(1) not in entry.get("parents", []):
@@ -48,6 +49,8 @@ def matches(entry, q):
             return False
         m = re.fullmatch(r"name contains '([^']*)'", clause.strip())
         if m and m.group(1) not in entry.get("name", ""):
+            return False
+        if re.fullmatch(r"trashed\s*=\s*false", clause.strip()) and entry.get("trashed"):
             return False
     return True
 
@@ -87,7 +90,11 @@ class Handler(BaseHTTPRequestHandler):
         if url.path == "/drive/v3/files":
             files = [dict(e, id=i) for i, e in load().items() if matches(e, query.get("q"))]
             listed = [{k: v for k, v in f.items() if k in ("id", "name", "mimeType", "modifiedTime", "size")} for f in files]
-            return self.reply(200, {"files": listed[: int(query.get("pageSize", 100))]})
+            start, size = int(query.get("pageToken", 0)), int(query.get("pageSize", 100))
+            page = {"files": listed[start:start + size]}
+            if start + size < len(listed):
+                page["nextPageToken"] = str(start + size)
+            return self.reply(200, page)
         m = re.fullmatch(r"/drive/v3/files/([^/]+)", url.path)
         if m and query.get("alt") == "media":
             path = os.path.join(STORE, m.group(1))
@@ -121,6 +128,18 @@ class Handler(BaseHTTPRequestHandler):
             location = "http://127.0.0.1:%d/upload/drive/v3/files?uploadType=resumable&upload_id=%s" % (PORT, session)
             return self.reply(200, b"", {"Location": location})
         self.reply(404, {"error": {"code": 404, "message": "Not found"}})
+
+    def do_PATCH(self):
+        url = urlparse(self.path)
+        if not self.authorized():
+            return
+        m = re.fullmatch(r"/drive/v3/files/([^/]+)", url.path)
+        files = load()
+        if not m or m.group(1) not in files:
+            return self.reply(404, {"error": {"code": 404, "message": "File not found"}})
+        files[m.group(1)].update({k: v for k, v in json.loads(self.body() or b"{}").items() if k in ("name", "trashed")})
+        save(files)
+        self.reply(200, {"id": m.group(1), "name": files[m.group(1)]["name"]})
 
     def do_PUT(self):
         url = urlparse(self.path)

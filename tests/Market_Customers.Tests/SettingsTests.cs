@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -82,20 +83,75 @@ namespace Market_Customers.Tests
 
             Type driveType = typeof(XtraMain).Assembly.GetType("Market_Customers.Google_drive");
             object drive = Activator.CreateInstance(driveType, true);
-            string status = (string)driveType.GetMethod("upload_dbAsync").Invoke(drive, new object[] { backup });
-            Assert.Equal("تم رفع الملف على جوجل درايف بنجاح", status);
+            string Upload() => (string)driveType.GetMethod("upload_dbAsync").Invoke(drive, new object[] { backup });
+            async Task<IList> List()
+            {
+                var listing = (Task)driveType.GetMethod("get_files").Invoke(drive, null);
+                await listing;
+                return (IList)listing.GetType().GetProperty("Result").GetValue(listing);
+            }
+            object Field(object file, string name) => file.GetType().GetField(name).GetValue(file);
+            Assert.Equal("تم رفع الملف على جوجل درايف بنجاح", Upload());
 
-            var listing = (Task)driveType.GetMethod("get_files").Invoke(drive, null);
-            await listing;
-            var files = (IList)listing.GetType().GetProperty("Result").GetValue(listing);
-            object listed = files.Cast<object>().Last(f => (string)f.GetType().GetField("file_name").GetValue(f) == "PC-" + DateTime.Now.ToString("dd-MM-yyyy") + ".db");
-            Assert.Equal(fun.readableFileSize(new FileInfo(backup).Length), listed.GetType().GetField("file_size").GetValue(listed));
+            var files = await List();
+            object listed = files.Cast<object>().Last(f => (string)Field(f, "file_name") == "PC-" + DateTime.Now.ToString("dd-MM-yyyy") + ".db");
+            Assert.Equal(fun.readableFileSize(new FileInfo(backup).Length), Field(listed, "file_size"));
 
             using (var client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer stand-in-token");
-                byte[] downloaded = await client.GetByteArrayAsync(Settings.Default.drive_base_uri + "files/" + listed.GetType().GetField("file_id").GetValue(listed) + "?alt=media");
+                byte[] downloaded = await client.GetByteArrayAsync(Settings.Default.drive_base_uri + "files/" + Field(listed, "file_id") + "?alt=media");
                 Assert.Equal(File.ReadAllBytes(backup), downloaded);
+
+                // Past a page of 100 backups, the list still offers all of them.
+                string folder = (string)driveType.GetMethod("create_folder", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drive, new object[] { "دفتر الحسابات" });
+                for (int i = 0; i < 100; i++)
+                {
+                    var start = await client.PostAsync("http://127.0.0.1:8085/upload/drive/v3/files?uploadType=resumable",
+                        new StringContent("{\"name\":\"old-" + i + ".db\",\"parents\":[\"" + folder + "\"]}"));
+                    (await client.PutAsync(start.Headers.Location, new ByteArrayContent(new byte[] { 1 }))).EnsureSuccessStatusCode();
+                }
+                Assert.Equal(files.Count + 100, (await List()).Count);
+
+                // The backup folder moved to the trash in Drive: backups go to a new folder, and the
+                // list leaves the trashed ones out.
+                (await client.SendAsync(new HttpRequestMessage(new HttpMethod("PATCH"), Settings.Default.drive_base_uri + "files/" + folder)
+                    { Content = new StringContent("{\"trashed\":true}") })).EnsureSuccessStatusCode();
+                drive = Activator.CreateInstance(driveType, true);
+                Assert.Equal("تم رفع الملف على جوجل درايف بنجاح", Upload());
+                Assert.Single(await List());
+            }
+
+            // A Drive that refuses the upload: the failure is reported and no backup date is kept.
+            Settings.Default.bk_drive_date = "";
+            var refusing = new HttpListener();
+            refusing.Prefixes.Add("http://127.0.0.1:8095/");
+            refusing.Start();
+            Task server = Task.Run(() =>
+            {
+                while (refusing.IsListening)
+                {
+                    HttpListenerContext call;
+                    try { call = refusing.GetContext(); } catch (HttpListenerException) { return; }
+                    bool upload = call.Request.HttpMethod == "POST";
+                    call.Response.StatusCode = upload ? 403 : 200;
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(upload ? "{\"error\":{\"code\":403,\"message\":\"The user's Drive storage quota has been exceeded.\"}}" : "{\"files\":[{\"id\":\"full\",\"name\":\"دفتر الحسابات\"}]}");
+                    call.Response.ContentType = "application/json";
+                    call.Response.OutputStream.Write(body, 0, body.Length);
+                    call.Response.Close();
+                }
+            });
+            Settings.Default.drive_base_uri = "http://127.0.0.1:8095/drive/v3/";
+            try
+            {
+                drive = Activator.CreateInstance(driveType, true);
+                Assert.StartsWith("فشل رفع الملف على جوجل درايف", Upload());
+                Assert.Equal("", Settings.Default.bk_drive_date);
+            }
+            finally
+            {
+                refusing.Close();
+                Settings.Default.drive_base_uri = "http://127.0.0.1:8085/drive/v3/";
             }
         }
     }
