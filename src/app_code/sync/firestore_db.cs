@@ -615,18 +615,19 @@ namespace Market_Customers.app_code.sync
                                 {
                                     var g_name = (fname == "cus_name_") ? (string)jo["g_name_"] : (string)jo["t_g_name_"];
                                     var mtable = (table_name == "transactions") ? "customers" : "customers_v";
+                                    string cus_name = Param(fvalue), group_name = Param(g_name);
 
-                                    long result = Db.Instance.ScalarInt64(f, $@"select ifnull((select a.id as _id from {mtable} a,groups b where a.g_id=b.id and a.name={Param(fvalue)} and b.name={Param(g_name)}),0) as _id", 0L, query_params);
+                                    long result = Db.Instance.ScalarInt64(f, $@"select ifnull((select a.id as _id from {mtable} a,groups b where a.g_id=b.id and a.name={cus_name} and b.name={group_name}),0) as _id", 0L, query_params);
 
                                     #region
                                     if (table_name == "transactions" && (table_cond_ != "batch") && fvalue.ToString() != "null" && g_name != "null" && result == 0)
                                     {
                                         InsertName("groups", g_name);
-                                        f.excute_query($"insert or ignore into customers (name,g_id) values({Param(fvalue)},(select b.id from groups b where b.name={Param(g_name)}))", query_params);
+                                        f.excute_query($"insert or ignore into customers (name,g_id) values({cus_name},(select b.id from groups b where b.name={group_name}))", query_params);
                                     }
                                     #endregion
                                     if (result == 0)
-                                        fvalue = $"(select id from {mtable} where name={Param(fvalue)})";
+                                        fvalue = $"(select id from {mtable} where name={cus_name})";
                                     else
                                         fvalue = result;
 
@@ -804,16 +805,17 @@ namespace Market_Customers.app_code.sync
         {
 
             if (string.IsNullOrWhiteSpace(value) || value == "null") return;
+            string name = Param(value);
             if (table == "users")
             {
                 if (f.excute_query("select count(*) as _id from users where name="
-                    + Param(value) + " and user_name=" + Param(value) + " ", query_params) == "0")//null,email,يخزن فقط الاسم عند الاستيراد من مزامنة السحابة وإذا كان الاسم والاسم على شبكة الانترنت متطابقان
-                    f.excute_query("insert or ignore into users (name,user_name) values(" + Param(value) + "," + Param(value) + ")", query_params);
+                    + name + " and user_name=" + name + " ", query_params) == "0")//null,email,يخزن فقط الاسم عند الاستيراد من مزامنة السحابة وإذا كان الاسم والاسم على شبكة الانترنت متطابقان
+                    f.excute_query("insert or ignore into users (name,user_name) values(" + name + "," + name + ")", query_params);
             }//[name] email–nullable unique user_name–unique            
             else if (Db.Instance.ScalarInt64(f, "select count(*) as _id from " + table + " where name="
-                       + Param(value), 0L, query_params) == 0L)
+                       + name, 0L, query_params) == 0L)
             {
-                f.excute_query("insert or ignore into " + table + " (name) values(" + Param(value) + ")", query_params);
+                f.excute_query("insert or ignore into " + table + " (name) values(" + name + ")", query_params);
             }
         }
 
