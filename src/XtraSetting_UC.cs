@@ -147,7 +147,7 @@ namespace Market_Customers
         }
         #endregion
 
-        void customersTileBarItem_ItemClick(object sender, TileItemEventArgs e)
+        void backupTileBarItem_ItemClick(object sender, TileItemEventArgs e)
         {
             // The local snapshot is taken before the dialog, even if the user then cancels.
             backup_db();
@@ -233,7 +233,7 @@ namespace Market_Customers
             }
         }
 
-        void eployeesTileBarItem_ItemClick(object sender, TileItemEventArgs e)
+        void restoreTileBarItem_ItemClick(object sender, TileItemEventArgs e)
         {
 
             try
@@ -445,11 +445,11 @@ namespace Market_Customers
         private DevExpress.XtraBars.Navigation.TileBar tileBar;
         private DevExpress.XtraBars.Navigation.NavigationFrame navigationFrame;
         private DevExpress.XtraBars.Navigation.TileBarGroup tileBarGroupTables;
-        private DevExpress.XtraBars.Navigation.TileBarItem eployeesTileBarItem;
-        private DevExpress.XtraBars.Navigation.TileBarItem customersTileBarItem;
-        private DevExpress.XtraBars.Navigation.NavigationPage employeesNavigationPage;
-        private DevExpress.XtraBars.Navigation.NavigationPage customersNavigationPage;
-        private DevExpress.XtraEditors.LabelControl customersLabelControl;
+        private DevExpress.XtraBars.Navigation.TileBarItem restoreTileBarItem;
+        private DevExpress.XtraBars.Navigation.TileBarItem backupTileBarItem;
+        private DevExpress.XtraBars.Navigation.NavigationPage backupNavigationPage;
+        private DevExpress.XtraBars.Navigation.NavigationPage restoreNavigationPage;
+        private DevExpress.XtraEditors.LabelControl restoreLabelControl;
         private DevExpress.XtraBars.Navigation.TileBarItem tileBarItem2;
         private DevExpress.XtraWaitForm.ProgressPanel progressPanel1;
         private OpenFileDialog openFileDialog1;
@@ -483,16 +483,16 @@ namespace Market_Customers
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(XtraSetting_UC));
             this.tileBar = new DevExpress.XtraBars.Navigation.TileBar();
             this.tileBarGroupTables = new DevExpress.XtraBars.Navigation.TileBarGroup();
-            this.customersTileBarItem = new DevExpress.XtraBars.Navigation.TileBarItem();
-            this.eployeesTileBarItem = new DevExpress.XtraBars.Navigation.TileBarItem();
+            this.backupTileBarItem = new DevExpress.XtraBars.Navigation.TileBarItem();
+            this.restoreTileBarItem = new DevExpress.XtraBars.Navigation.TileBarItem();
             this.tileBarItem2 = new DevExpress.XtraBars.Navigation.TileBarItem();
             this.tileBarItem1 = new DevExpress.XtraBars.Navigation.TileBarItem();
             this.tileBarItem3 = new DevExpress.XtraBars.Navigation.TileBarItem();
             this.navigationFrame = new DevExpress.XtraBars.Navigation.NavigationFrame();
-            this.employeesNavigationPage = new DevExpress.XtraBars.Navigation.NavigationPage();
+            this.backupNavigationPage = new DevExpress.XtraBars.Navigation.NavigationPage();
             this.progressPanel1 = new DevExpress.XtraWaitForm.ProgressPanel();
-            this.customersNavigationPage = new DevExpress.XtraBars.Navigation.NavigationPage();
-            this.customersLabelControl = new DevExpress.XtraEditors.LabelControl();
+            this.restoreNavigationPage = new DevExpress.XtraBars.Navigation.NavigationPage();
+            this.restoreLabelControl = new DevExpress.XtraEditors.LabelControl();
             this.navigationPage1 = new DevExpress.XtraBars.Navigation.NavigationPage();
             this.navigationPage2 = new DevExpress.XtraBars.Navigation.NavigationPage();
             this.navigationPage_header = new DevExpress.XtraBars.Navigation.NavigationPage();
@@ -503,8 +503,8 @@ namespace Market_Customers
             this.tileBarItem4 = new DevExpress.XtraBars.Navigation.TileBarItem();
             ((System.ComponentModel.ISupportInitialize)(this.navigationFrame)).BeginInit();
             this.navigationFrame.SuspendLayout();
-            this.employeesNavigationPage.SuspendLayout();
-            this.customersNavigationPage.SuspendLayout();
+            this.backupNavigationPage.SuspendLayout();
+            this.restoreNavigationPage.SuspendLayout();
             this.navigationPage2.SuspendLayout();
             this.navigationPage_header.SuspendLayout();
             this.SuspendLayout();
@@ -538,7 +538,7 @@ namespace Market_Customers
             this.tileBar.Position = 112;
             this.tileBar.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
             this.tileBar.ScrollMode = DevExpress.XtraEditors.TileControlScrollMode.ScrollButtons;
-            this.tileBar.SelectedItem = this.eployeesTileBarItem;
+            this.tileBar.SelectedItem = this.restoreTileBarItem;
             this.tileBar.SelectionBorderWidth = 2;
             this.tileBar.ShowGroupText = false;
             this.tileBar.Size = new System.Drawing.Size(800, 60);
@@ -549,8 +549,8 @@ namespace Market_Customers
             // 
             // tileBarGroupTables
             // 
-            this.tileBarGroupTables.Items.Add(this.customersTileBarItem);
-            this.tileBarGroupTables.Items.Add(this.eployeesTileBarItem);
+            this.tileBarGroupTables.Items.Add(this.backupTileBarItem);
+            this.tileBarGroupTables.Items.Add(this.restoreTileBarItem);
             this.tileBarGroupTables.Items.Add(this.tileBarItem2);
             this.tileBarGroupTables.Items.Add(this.tileBarItem1);
             this.tileBarGroupTables.Items.Add(this.tileBarItem3);
@@ -558,27 +558,27 @@ namespace Market_Customers
             this.tileBarGroupTables.Name = "tileBarGroupTables";
             this.tileBarGroupTables.Text = "TABLES";
             // 
-            // customersTileBarItem
+            // backupTileBarItem
             // 
-            this.customersTileBarItem.DropDownOptions.BeakColor = System.Drawing.Color.Empty;
+            this.backupTileBarItem.DropDownOptions.BeakColor = System.Drawing.Color.Empty;
             tileItemElement1.ImageOptions.ImageAlignment = DevExpress.XtraEditors.TileItemContentAlignment.TopRight;
             tileItemElement1.Text = "نسخة احتياطية/جوجل درايف";
             tileItemElement1.TextAlignment = DevExpress.XtraEditors.TileItemContentAlignment.TopCenter;
-            this.customersTileBarItem.Elements.Add(tileItemElement1);
-            this.customersTileBarItem.Id = 2;
-            this.customersTileBarItem.ItemSize = DevExpress.XtraBars.Navigation.TileBarItemSize.Wide;
-            this.customersTileBarItem.Name = "customersTileBarItem";
-            this.customersTileBarItem.ItemClick += new DevExpress.XtraEditors.TileItemClickEventHandler(this.customersTileBarItem_ItemClick);
+            this.backupTileBarItem.Elements.Add(tileItemElement1);
+            this.backupTileBarItem.Id = 2;
+            this.backupTileBarItem.ItemSize = DevExpress.XtraBars.Navigation.TileBarItemSize.Wide;
+            this.backupTileBarItem.Name = "backupTileBarItem";
+            this.backupTileBarItem.ItemClick += new DevExpress.XtraEditors.TileItemClickEventHandler(this.backupTileBarItem_ItemClick);
             // 
-            // eployeesTileBarItem
+            // restoreTileBarItem
             // 
-            this.eployeesTileBarItem.DropDownOptions.BeakColor = System.Drawing.Color.Empty;
+            this.restoreTileBarItem.DropDownOptions.BeakColor = System.Drawing.Color.Empty;
             tileItemElement2.ImageOptions.ImageAlignment = DevExpress.XtraEditors.TileItemContentAlignment.BottomLeft;
             tileItemElement2.Text = "إسترجاع قاعدة البيانات";
             tileItemElement2.TextAlignment = DevExpress.XtraEditors.TileItemContentAlignment.TopCenter;
-            this.eployeesTileBarItem.Elements.Add(tileItemElement2);
-            this.eployeesTileBarItem.Name = "eployeesTileBarItem";
-            this.eployeesTileBarItem.ItemClick += new DevExpress.XtraEditors.TileItemClickEventHandler(this.eployeesTileBarItem_ItemClick);
+            this.restoreTileBarItem.Elements.Add(tileItemElement2);
+            this.restoreTileBarItem.Name = "restoreTileBarItem";
+            this.restoreTileBarItem.ItemClick += new DevExpress.XtraEditors.TileItemClickEventHandler(this.restoreTileBarItem_ItemClick);
             // 
             // tileBarItem2
             // 
@@ -615,8 +615,8 @@ namespace Market_Customers
             // 
             // navigationFrame
             // 
-            this.navigationFrame.Controls.Add(this.employeesNavigationPage);
-            this.navigationFrame.Controls.Add(this.customersNavigationPage);
+            this.navigationFrame.Controls.Add(this.backupNavigationPage);
+            this.navigationFrame.Controls.Add(this.restoreNavigationPage);
             this.navigationFrame.Controls.Add(this.navigationPage1);
             this.navigationFrame.Controls.Add(this.navigationPage2);
             this.navigationFrame.Controls.Add(this.navigationPage_header);
@@ -625,23 +625,23 @@ namespace Market_Customers
             this.navigationFrame.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.navigationFrame.Name = "navigationFrame";
             this.navigationFrame.Pages.AddRange(new DevExpress.XtraBars.Navigation.NavigationPageBase[] {
-            this.employeesNavigationPage,
-            this.customersNavigationPage,
+            this.backupNavigationPage,
+            this.restoreNavigationPage,
             this.navigationPage1,
             this.navigationPage2,
             this.navigationPage_header});
-            this.navigationFrame.SelectedPage = this.employeesNavigationPage;
+            this.navigationFrame.SelectedPage = this.backupNavigationPage;
             this.navigationFrame.Size = new System.Drawing.Size(800, 640);
             this.navigationFrame.TabIndex = 0;
             this.navigationFrame.Text = "navigationFrame";
             this.navigationFrame.TransitionType = DevExpress.Utils.Animation.Transitions.Fade;
             // 
-            // employeesNavigationPage
+            // backupNavigationPage
             // 
-            this.employeesNavigationPage.Caption = "employeesNavigationPage";
-            this.employeesNavigationPage.Controls.Add(this.progressPanel1);
-            this.employeesNavigationPage.Name = "employeesNavigationPage";
-            this.employeesNavigationPage.Size = new System.Drawing.Size(800, 640);
+            this.backupNavigationPage.Caption = "backupNavigationPage";
+            this.backupNavigationPage.Controls.Add(this.progressPanel1);
+            this.backupNavigationPage.Name = "backupNavigationPage";
+            this.backupNavigationPage.Size = new System.Drawing.Size(800, 640);
             // 
             // progressPanel1
             // 
@@ -654,28 +654,28 @@ namespace Market_Customers
             this.progressPanel1.Text = "progressPanel1";
             this.progressPanel1.Visible = false;
             // 
-            // customersNavigationPage
+            // restoreNavigationPage
             // 
-            this.customersNavigationPage.Caption = "customersNavigationPage";
-            this.customersNavigationPage.Controls.Add(this.customersLabelControl);
-            this.customersNavigationPage.Name = "customersNavigationPage";
-            this.customersNavigationPage.Size = new System.Drawing.Size(800, 640);
+            this.restoreNavigationPage.Caption = "restoreNavigationPage";
+            this.restoreNavigationPage.Controls.Add(this.restoreLabelControl);
+            this.restoreNavigationPage.Name = "restoreNavigationPage";
+            this.restoreNavigationPage.Size = new System.Drawing.Size(800, 640);
             // 
-            // customersLabelControl
+            // restoreLabelControl
             // 
-            this.customersLabelControl.Appearance.Font = new System.Drawing.Font("Tahoma", 25.25F);
-            this.customersLabelControl.Appearance.ForeColor = System.Drawing.Color.Gray;
-            this.customersLabelControl.Appearance.Options.UseFont = true;
-            this.customersLabelControl.Appearance.Options.UseForeColor = true;
-            this.customersLabelControl.Appearance.Options.UseTextOptions = true;
-            this.customersLabelControl.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
-            this.customersLabelControl.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
-            this.customersLabelControl.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
-            this.customersLabelControl.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.customersLabelControl.Location = new System.Drawing.Point(0, 0);
-            this.customersLabelControl.Name = "customersLabelControl";
-            this.customersLabelControl.Size = new System.Drawing.Size(800, 640);
-            this.customersLabelControl.TabIndex = 2;
+            this.restoreLabelControl.Appearance.Font = new System.Drawing.Font("Tahoma", 25.25F);
+            this.restoreLabelControl.Appearance.ForeColor = System.Drawing.Color.Gray;
+            this.restoreLabelControl.Appearance.Options.UseFont = true;
+            this.restoreLabelControl.Appearance.Options.UseForeColor = true;
+            this.restoreLabelControl.Appearance.Options.UseTextOptions = true;
+            this.restoreLabelControl.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            this.restoreLabelControl.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
+            this.restoreLabelControl.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            this.restoreLabelControl.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.restoreLabelControl.Location = new System.Drawing.Point(0, 0);
+            this.restoreLabelControl.Name = "restoreLabelControl";
+            this.restoreLabelControl.Size = new System.Drawing.Size(800, 640);
+            this.restoreLabelControl.TabIndex = 2;
             // 
             // navigationPage1
             // 
@@ -748,8 +748,8 @@ namespace Market_Customers
             this.Size = new System.Drawing.Size(800, 700);
             ((System.ComponentModel.ISupportInitialize)(this.navigationFrame)).EndInit();
             this.navigationFrame.ResumeLayout(false);
-            this.employeesNavigationPage.ResumeLayout(false);
-            this.customersNavigationPage.ResumeLayout(false);
+            this.backupNavigationPage.ResumeLayout(false);
+            this.restoreNavigationPage.ResumeLayout(false);
             this.navigationPage2.ResumeLayout(false);
             this.navigationPage_header.ResumeLayout(false);
             this.ResumeLayout(false);

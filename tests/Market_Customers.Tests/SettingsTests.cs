@@ -58,7 +58,7 @@ namespace Market_Customers.Tests
             SecretStore.SavePrefs("online_server", true, true);
             try
             {
-                MethodInfo restore = typeof(XtraSetting_UC).GetMethod("eployeesTileBarItem_ItemClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                MethodInfo restore = typeof(XtraSetting_UC).GetMethod("restoreTileBarItem_ItemClick", BindingFlags.NonPublic | BindingFlags.Instance);
                 var messages = Dialogs.Answer("OK", () => restore.Invoke(new XtraSetting_UC(), new object[] { null, null }));
                 Assert.Contains("Not Allowed", Assert.Single(messages));
             }
