@@ -1048,31 +1048,26 @@ namespace Market_Customers
         /// </summary>
         private void set_number_format()
         {
+            try
             {
-
-                GridView gridView1;
-                gridView1 = this.gridView1;
-                try
+                foreach (GridColumn col in gridView1.Columns)
                 {
-                    foreach (GridColumn col in gridView1.Columns)
+
+                    Type t = col.ColumnType;
+
+
+
+                    if (t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(long) || t == typeof(int)
+                                      || t == typeof(short))
                     {
-
-                        Type t = col.ColumnType;
-
-
-
-                        if (t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(long) || t == typeof(int)
-                                          || t == typeof(short))
-                        {
-                            col.DisplayFormat.FormatType = FormatType.Numeric;
-                            col.DisplayFormat.FormatString = fun.format_num;
-                        }
-
+                        col.DisplayFormat.FormatType = FormatType.Numeric;
+                        col.DisplayFormat.FormatString = fun.format_num;
                     }
+
                 }
-                catch
-                {
-                }
+            }
+            catch
+            {
             }
         }
 
@@ -1087,7 +1082,7 @@ namespace Market_Customers
 
             try
             {
-                lines_ = System.IO.File.ReadAllLines((string)@"C:\dbm\config2.txt");
+                lines_ = System.IO.File.ReadAllLines(@"C:\dbm\config2.txt");
                 if (lines_.Length < 1)
                 {
                     lines_ = new string[1];
@@ -1100,7 +1095,7 @@ namespace Market_Customers
                 lines_[0] = "50";
 
                 Directory.CreateDirectory(@"C:\dbm");
-                System.IO.File.WriteAllText((string)@"C:\dbm\config2.txt", "50");
+                System.IO.File.WriteAllText(@"C:\dbm\config2.txt", "50");
             }
             return int.Parse(lines_[0]);
 
@@ -1172,7 +1167,7 @@ namespace Market_Customers
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK && saveFileDialog1.FileName != "")
                 {
                     gridView1.OptionsPrint.AutoWidth = true;
-                    gridView1.OptionsPrint.PrintDetails = true; ;
+                    gridView1.OptionsPrint.PrintDetails = true;
                     gridView1.OptionsPrint.ExpandAllDetails = true;
 
 
@@ -1191,15 +1186,15 @@ namespace Market_Customers
                     int gridControlHeight = viewInfo.CalcRealViewHeight(
                         new Rectangle(gridControl1.Location.X,
                             gridControl1.Location.Y,
-                            (int)gridControl1.Width,
+                            gridControl1.Width,
                             10000),
                         true);
 
 
-                    this.Height = gridControlHeight + Height - ((Control)gridControl1).Height;
+                    this.Height = gridControlHeight + Height - gridControl1.Height;
                     this.Size = new Size(Width, Height);
 
-                    gridControl1.Size = new Size(((Control)gridControl1).Width, gridControlHeight);
+                    gridControl1.Size = new Size(gridControl1.Width, gridControlHeight);
 
 
 
@@ -1530,8 +1525,7 @@ namespace Market_Customers
 
         private void gridView1_BeforePrintRow_1(object sender, CancelPrintRowEventArgs e)
         {
-            DevExpress.XtraGrid.Views.Grid.GridView view = sender as
-DevExpress.XtraGrid.Views.Grid.GridView;
+            GridView view = sender as GridView;
             foreach (GridRowInfo info in ((view.GetViewInfo()
                 as GridViewInfo).RowsInfo))
             {
@@ -1573,13 +1567,11 @@ DevExpress.XtraGrid.Views.Grid.GridView;
         /// </summary>
         public static void BackFromUserControl(XtraUserControl userControl_)
         {
+            XtraTabPage selectTab = FindParent<XtraTabPage>(userControl_);
+            XtraTabControl tabPageControl = selectTab?.Parent as XtraTabControl;
+            if (tabPageControl != null && selectTab != null)
             {
-                XtraTabPage selectTab = FindParent<XtraTabPage>(userControl_);
-                XtraTabControl tabPageControl = selectTab?.Parent as XtraTabControl;
-                if (tabPageControl != null && selectTab != null)
-                {
-                    tabPageControl.SelectedTabPageIndex = 0;
-                }
+                tabPageControl.SelectedTabPageIndex = 0;
             }
         }
         /// <summary>
