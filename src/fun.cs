@@ -78,34 +78,26 @@ namespace Market_Customers
 
         public string excute_query(string sql, IDictionary<string, object> parameters = null)
         {
-
-            string _result = null;
             try
             {
-                _result = Db.Instance.Scalar<string>(sql, null, parameters);
-                return _result;
-
+                return Db.Instance.Scalar<string>(sql, null, parameters);
             }
             catch (Exception ex)
             {
                 exception = ex.Message;
-                return _result;
+                return null;
             }
         }
 
         public async Task<string> excute_query_async(string sql)
         {
-            string _result = null;
             try
             {
-                _result = await Db.Instance.ScalarAsync<string>(sql, null).ConfigureAwait(false);
-
-                return _result;
-
+                return await Db.Instance.ScalarAsync<string>(sql, null).ConfigureAwait(false);
             }
             catch (Exception)
             {
-                return _result;
+                return null;
             }
         }
 
@@ -422,7 +414,8 @@ namespace Market_Customers
 
                     Image.GetThumbnailImageAbort myCallback2 = new Image.GetThumbnailImageAbort(fun.ThumbnailCallback);
                     Bitmap src = new Bitmap(logo_.ToBitmap());
-                    myThumbnail = (myLogo = src).GetThumbnailImage(size_, size_, myCallback2, IntPtr.Zero);
+                    myLogo = src;
+                    myThumbnail = myLogo.GetThumbnailImage(size_, size_, myCallback2, IntPtr.Zero);
                 }
             }
             catch (Exception)

@@ -45,15 +45,14 @@ namespace Market_Customers
         /// </summary>
         public string CastStrin(string txt)
         {
-            string[] ab = txt.Split('\'');
-            string txt2 = "";
-            for (int i = 0; i < ab.Length; i++)
+            string[] parts = txt.Split('\'');
+            string escaped = "";
+            for (int i = 0; i < parts.Length; i++)
             {
-                txt2 = txt2 + ab[i] + "''";
+                escaped = escaped + parts[i] + "''";
             }
-            txt2 = txt2.Substring(0, txt2.Length - 2);
-            txt = "'" + txt2 + "'";
-            return txt;
+            escaped = escaped.Substring(0, escaped.Length - 2);
+            return "'" + escaped + "'";
         }
         /// <summary>
         /// Returns the first column of the first row, or null when the query throws; the error is
@@ -61,17 +60,14 @@ namespace Market_Customers
         /// </summary>
         public string excute_query(string sql)
         {
-            string result = null;
             try
             {
-
-                result = Db.Instance.Scalar<string>(sql);
-                return result;
+                return Db.Instance.Scalar<string>(sql);
             }
             catch (Exception ex)
             {
                 exception = ex.Message;
-                return result;
+                return null;
             }
 
         }
@@ -133,17 +129,14 @@ namespace Market_Customers
         /// </summary>
         public int excute_query_update_del(string sql)
         {
-            int result = 0;
             try
             {
-
-                result = Db.Instance.Exec(sql);
-                return result;
+                return Db.Instance.Exec(sql);
             }
             catch (Exception ex)
             {
                 exception = ex.Message;
-                return result;
+                return 0;
             }
         }
 
@@ -152,19 +145,18 @@ namespace Market_Customers
         /// </summary>
         public DataTable Get_Data(string sql)
         {
-            DataTable dt = null;
             try
             {
                 using (DataSet ds = Db.Instance.Fetch_dataset(sql))
                 {
-                    return (ds.Tables[0]);
+                    return ds.Tables[0];
                 }
             }
             catch (Exception ex)
             {
                 exception = ex.Message;
                 MessageBox.Show(ex.Message);
-                return dt;
+                return null;
             }
         }
         public void fix_db_structure(bool restore)
@@ -265,7 +257,7 @@ namespace Market_Customers
                             bool curr_id_exist = false;
                             foreach (DataRow row in pitem.Rows)
                             {
-                                if (((DataRow)row)["name"].ToString().Equals("curr_id"))
+                                if (row["name"].ToString().Equals("curr_id"))
                                 {
                                     curr_id_exist = true;
                                 }
@@ -376,19 +368,14 @@ namespace Market_Customers
         public static string get_current_date(string format_ = null)
         {
 
-            DateTime dt = DateTime.Today;
-
-
-
-
-            return dt.ToString(format_ == null ? "yyyy-MM-dd" : format_);
+            return DateTime.Today.ToString(format_ ?? "yyyy-MM-dd");
         }
 
         public void upgrade_db()
         {
             try
             {
-                string current_date = fun_sqlite.get_current_date(null);
+                string current_date = fun_sqlite.get_current_date();
 
                 string upgrade_date = SecretStore.LoadPrefs("upgrade_date", "", true);
                 // The scripts are skipped only when this version's row exists in app_ver and they
@@ -409,12 +396,12 @@ namespace Market_Customers
                 {
                     this.excute_query(txt);
                 }
-                foreach (string txt2 in fun_sqlite.ReadEmbeddedFile("Market_Customers.Resources.all.xml").Split(new string[]
+                foreach (string txt in fun_sqlite.ReadEmbeddedFile("Market_Customers.Resources.all.xml").Split(new string[]
                 {
                     ";;"
                 }, StringSplitOptions.None))
                 {
-                    this.excute_query(txt2);
+                    this.excute_query(txt);
                 }
                 // The date is saved only once the scripts have added this version to app_ver, so a
                 // failed upgrade is tried again on the next call.
@@ -444,7 +431,7 @@ namespace Market_Customers
         {
             try
             {
-                string current_date = fun_sqlite.get_current_date(null);
+                string current_date = fun_sqlite.get_current_date();
                 string sync_upgrade_date = SecretStore.LoadPrefs("upgrade_sync_date", "", true);
                 // The same rule as upgrade_db, kept under its own preference, upgrade_sync_date.
                 string v = this.excute_query("select count(*) from app_ver where name='" + fun_sqlite.app_ver + "'") ?? "";

@@ -32,8 +32,7 @@ namespace Market_Customers.app_code.sync
                 SecretStore.SavePrefs("online_dev_id", onlineDevId, encrypted: true);
                 f.excute_query("update sys_conf set value_='" + onlineDevId + "' where id=100");
             }
-            string dev_id = SecretStore.LoadPrefs("online_dev_id", "", encrypted: true);
-            return dev_id;
+            return SecretStore.LoadPrefs("online_dev_id", "", encrypted: true);
         }
 
         public static int GetActiveUsers(fun f)
