@@ -26,7 +26,7 @@ namespace Market_Customers.app_code.sync
 
         private bool _disposed = false;
 
-        // 🔧 Constructor (PRIVATE)
+        // Private constructor: the one instance is Instance.
         private Db()
         {
             Conn = new SQLiteConnection(Market_Customers.Properties.Settings.Default.marketConnectionString4);
@@ -34,7 +34,7 @@ namespace Market_Customers.app_code.sync
             cmd = Conn.CreateCommand();
         }
 
-        // 🔧 EnsureOpen (ใช้ภายใน ไม่เรียกจากภายนอก)
+        // EnsureOpen: for use inside this class only.
         private void EnsureOpen()
         {
             if (Conn == null)
