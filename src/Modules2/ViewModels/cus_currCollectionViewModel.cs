@@ -29,8 +29,7 @@ namespace Market_Customers.Modules2.ViewModels {
 
         /// <summary>
         /// Closes every open document whose content is a transaction view model still marked new,
-        /// so at most one unsaved transaction editor stays open before another is shown. The
-        /// counter i is never read.
+        /// so at most one unsaved transaction editor stays open before another is shown.
         /// </summary>
         public  static void close_old(IDocumentManagerService service)
         {
@@ -42,8 +41,6 @@ namespace Market_Customers.Modules2.ViewModels {
 
             if (doc1 != null)
             {
-                int i = 0;
-                
                 foreach (var doc in docs)
                 {
                     
@@ -58,8 +55,6 @@ namespace Market_Customers.Modules2.ViewModels {
                       
 
                     }
-                    
-                    i++;
                 }
 
 

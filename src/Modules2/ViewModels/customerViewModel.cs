@@ -283,17 +283,16 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
             try {
                 ImarketEntities3UnitOfWork work = UnitOfWorkSource.GetUnitOfWorkFactory().CreateUnitOfWork();
 
-                var tr = work.customers.Where(x => x.ID == this.Entity.ID).First();
+                var cus = work.customers.Where(x => x.ID == this.Entity.ID).First();
                 // && binds tighter than ||: either the customer sent a transfer, or the customer
                 // is the transfer target.
-                var tr2 = work.transactions.Where(x => x.cus_id == this.Entity.ID && x.t_cus_id!=null || x.t_cus_id == this.Entity.ID).FirstOrDefault();
-                if (tr2 != null) {
+                var tr = work.transactions.Where(x => x.cus_id == this.Entity.ID && x.t_cus_id!=null || x.t_cus_id == this.Entity.ID).FirstOrDefault();
+                if (tr != null) {
                     XtraMessageBox.Show("مرتبط بعمليات اخرى");
                     return;
                 }
                 string caption = "تأكيد الحذف ";
-                DialogResult result;
-                result = XtraMessageBox.Show("هل تريد حذف الحساب# " + tr.name + "? ", caption,
+                DialogResult result = XtraMessageBox.Show("هل تريد حذف الحساب# " + cus.name + "? ", caption,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes) {
@@ -302,7 +301,7 @@ public void ShowForCustomer(long customerId, long? currencyId = null) {
                     foreach (var own in work.transactions.Where(x => x.cus_id == this.Entity.ID).ToList())
                         work.transactions.Remove(own);
                     // Make changes to the context
-                    work.customers.Remove(tr);
+                    work.customers.Remove(cus);
                     work.SaveChanges();
                     this.Close();
                     Messenger.Default.Send("This message is sent from Sender all trans", "sender_all_trans");

@@ -48,28 +48,28 @@ namespace Market_Customers.Modules2.ViewModels {
             {
                 // in is a sign stored as text; for transactions1 the product is negated. Example:
                 // in "-1", out "50" gives +50 to balance and 50 to credit.
-                tcost +=  double.Parse(t1.ToList()[i].@in) * double.Parse(t1.ToList()[i].@out)*-1;
+                tcost +=  double.Parse(t1[i].@in) * double.Parse(t1[i].@out)*-1;
 
 
                 // Entries whose in is "-1" count as credit and all others as debit; in and out
                 // must parse as numbers or double.Parse throws.
-                if(t1.ToList()[i].@in.ToString().Equals("-1"))
+                if(t1[i].@in.Equals("-1"))
                 {
-                    cr += double.Parse(t1.ToList()[i].@out);
+                    cr += double.Parse(t1[i].@out);
                 }
                 else
                 {
-                    db+= double.Parse(t1.ToList()[i].@out);
+                    db+= double.Parse(t1[i].@out);
                 }
 
             }
             for (int i = 0; i < t0.Count; i++)
             {
                 // Entries in transactions keep their sign and always count toward credit.
-                tcost += double.Parse(t0.ToList()[i].@in) * double.Parse(t0.ToList()[i].@out);
+                tcost += double.Parse(t0[i].@in) * double.Parse(t0[i].@out);
 
 
-                cr += double.Parse(t0.ToList()[i].@out);
+                cr += double.Parse(t0[i].@out);
             }
 
             if (arg.Column.FieldName == "balance")
