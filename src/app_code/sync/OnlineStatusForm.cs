@@ -387,16 +387,14 @@ namespace Market_Customers.app_code.sync
         {
             // An empty or unparseable value (a pref not saved yet) shows as empty text, so the
             // rest of the status text still shows.
-            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var epochSeconds)) return "";
-            var localDt = epochSeconds.ToLocalTime();
-            return localDt.ToString("yyyy-MM-dd");
+            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var utc)) return "";
+            return utc.ToLocalTime().ToString("yyyy-MM-dd");
         }
 
         public string TimestampToDate_time(string ts)
         {
-            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var epochSeconds)) return "";
-            var localDt = epochSeconds.ToLocalTime();
-            return localDt.ToString("yyyy-MM-dd HH:mm:ss");
+            if (!DateTime.TryParse(ts, null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var utc)) return "";
+            return utc.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         //============================================================
@@ -521,7 +519,7 @@ namespace Market_Customers.app_code.sync
                     }
                     else
                     {
-                        // ❌ Bad email → notify user and do NOT close
+                        // Bad email: notify the user and keep the dialog open
                         txt.Focus();
                         txt.SelectAll();
                         MessageBox.Show(
